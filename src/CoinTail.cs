@@ -67,7 +67,7 @@ public class CoinTail : MonoBehaviour
 	/// </summary>
 	/// <param name="toggle">If set to <c>true</c> ghost mode is enabled.</param>
 	/// <param name="transparency">Transparency.</param>
-	public void SetGhost(bool toggle, float transparency)
+	public void SetGhost(bool toggle, float transparency = 1f)
 	{
 		if (toggle)
 		{

@@ -3,11 +3,9 @@ using CoinRush.Skins;
 using CoinRush.UIComponents;
 using UnityEngine;
 using UnityEngine.UI;
-using CoinRush.Utility;
 using CoinRush.Enums;
 
 using CoinRush.Components;
-using UnityEngine.Serialization;
 
 public class NewSkinUnlocked : MonoBehaviour
 {

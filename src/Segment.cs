@@ -5,6 +5,85 @@ public class Segment : MonoBehaviour
 {
     public Transform StartPos;
     public Transform EndPos;
+
+    /// <summary>
+    /// Marks the trigger colliders at StartPos and EndPos, the gates the coin rolls through, with
+    /// SegmentStart and SegmentEnd. A gate without a trigger gets a wide one across the track.
+    /// </summary>
+    public Segment AddMarkers()
+    {
+        void AddMarker<T>(Transform gate) where T : Component
+        {
+            if (gate == null)
+            {
+                Debug.LogWarningFormat("Segment::Adding Markers::{0}::Missing Gate", name);
+                return;
+            }
+
+            bool marked = false;
+
+            foreach (var collider in gate.GetComponentsInChildren<Collider>(true))
+            {
+                if (!collider.isTrigger)
+                    continue;
+
+                if (collider.GetComponent<T>() == null)
+                    collider.gameObject.AddComponent<T>();
+
+                marked = true;
+            }
+
+            if (!marked)
+            {
+                BoxCollider trigger = gate.gameObject.AddComponent<BoxCollider>();
+                trigger.isTrigger = true;
+                trigger.size = new Vector3(40f, 20f, 0.5f);
+
+                gate.gameObject.AddComponent<T>();
+            }
+        }
+
+        AddMarker<CoinRush.Components.SegmentStart>(StartPos);
+        AddMarker<CoinRush.Components.SegmentEnd>(EndPos);
+
+        return this;
+    }
+
+    /// <summary>
+    /// Floor renderers (under SegmentFloor) take the scheme's floor material and obstacle
+    /// renderers (under objects tagged "Enemy") its obstacle material.
+    /// </summary>
+    public Segment UpdateScheme(CoinRush.Data.ColorSchemeData scheme)
+    {
+        if (scheme == null)
+        {
+            Debug.LogWarningFormat("Segment::Updating Scheme::{0}::No Scheme", name);
+            return this;
+        }
+
+        if (scheme.FloorMaterial != null)
+        {
+            foreach (var floor in GetComponentsInChildren<CoinRush.Components.SegmentFloor>(true))
+            {
+                foreach (var renderer in floor.GetComponentsInChildren<Renderer>(true))
+                    renderer.material = scheme.FloorMaterial;
+            }
+        }
+
+        if (scheme.ObstacleMaterial != null)
+        {
+            foreach (var child in GetComponentsInChildren<Transform>(true))
+            {
+                if (!child.CompareTag("Enemy"))
+                    continue;
+
+                foreach (var renderer in child.GetComponentsInChildren<Renderer>(true))
+                    renderer.material = scheme.ObstacleMaterial;
+            }
+        }
+
+        return this;
+    }
 }
 
 /// <summary>

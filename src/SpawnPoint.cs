@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Serialization;
 
 [System.Serializable, ExecuteInEditMode]
 public class SpawnPointData

@@ -1,5 +1,4 @@
 using CoinRush.Components.ABTest;
-using CoinRush.Components.LevelCreation;
 using UnityEngine;
 using UnityEngine.UI;
 

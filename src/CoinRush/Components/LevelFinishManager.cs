@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Cinemachine;
 using HyperCasual.Data;
-using HyperCasual.Runner;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using HyperCasual.Extensions;
 

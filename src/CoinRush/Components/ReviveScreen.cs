@@ -1,7 +1,6 @@
 using CoinRush.Components.GameComponents;
 using CoinRush.Currency;
 using CoinRush.Logging;
-using HyperCasual.Runner;
 using System;
 using TMPro;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using CoinRush.Components.ABTest;
 using HyperCasual.Data;
-using HyperCasual.Runner;
 using UnityEngine;
 
 namespace CoinRush.Components

@@ -1,5 +1,6 @@
 using UnityEngine;
 using HyperCasual.Extensions;
+using HyperCasual.Data;
 namespace CoinRush.Components.LevelComponents
 {
     /// <summary>

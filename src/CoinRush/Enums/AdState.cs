@@ -1,0 +1,9 @@
+namespace CoinRush.Enums
+{
+    public enum AdState
+    {
+        Idle,
+        Loading,
+        Shown,
+    }
+}

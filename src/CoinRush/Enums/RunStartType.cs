@@ -1,0 +1,9 @@
+namespace CoinRush.Enums
+{
+    public enum RunStartType
+    {
+        New,
+        Retry,
+        Revive,
+    }
+}

@@ -1,0 +1,90 @@
+// Stand-in for UnityEngine.Component and UnityEngine.Behaviour: a part of a GameObject, enabled or not.
+using System;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        public GameObject gameObject { get; internal set; }
+
+        public Transform transform
+        {
+            get { return gameObject.transform; }
+        }
+
+        public override string name
+        {
+            get { return gameObject.name; }
+            set { gameObject.name = value; }
+        }
+
+        public string tag
+        {
+            get { return gameObject.tag; }
+            set { gameObject.tag = value; }
+        }
+
+        public bool CompareTag(string value)
+        {
+            return gameObject.CompareTag(value);
+        }
+
+        public T GetComponent<T>()
+        {
+            return gameObject.GetComponent<T>();
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return gameObject.GetComponent(type);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return gameObject.GetComponents<T>();
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive = false)
+        {
+            return gameObject.GetComponentInChildren<T>(includeInactive);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            return gameObject.GetComponentsInChildren<T>(includeInactive);
+        }
+
+        public T GetComponentInParent<T>(bool includeInactive = false)
+        {
+            return gameObject.GetComponentInParent<T>(includeInactive);
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        private bool enabledValue = true;
+
+        // OnEnable was sent and OnDisable not yet.
+        internal bool enableSent;
+
+        internal bool awoken;
+
+        public bool enabled
+        {
+            get { return enabledValue; }
+            set
+            {
+                if (enabledValue == value)
+                    return;
+
+                enabledValue = value;
+                Runtime.EnabledChanged(this);
+            }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return enabledValue && !destroyed && gameObject.activeInHierarchy; }
+        }
+    }
+}

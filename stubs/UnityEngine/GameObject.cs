@@ -1,0 +1,209 @@
+// Stand-in for UnityEngine.GameObject: active self and in hierarchy, tag, components and their lookups.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+
+        private bool activeSelfValue = true;
+
+        public string tag = "Untagged";
+
+        public int layer;
+
+        public Transform transform { get; private set; }
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name) : this(name, new Type[0])
+        {
+        }
+
+        public GameObject(string name, params Type[] components)
+        {
+            this.name = name;
+            bool isRect = Array.Exists(components, type => typeof(RectTransform).IsAssignableFrom(type));
+            transform = isRect ? new RectTransform() : new Transform();
+            Attach(transform);
+            Runtime.Register(this);
+
+            foreach (Type type in components)
+            {
+                if (!typeof(Transform).IsAssignableFrom(type))
+                    AddComponent(type);
+            }
+        }
+
+        public GameObject gameObject
+        {
+            get { return this; }
+        }
+
+        public bool activeSelf
+        {
+            get { return activeSelfValue; }
+        }
+
+        public bool activeInHierarchy
+        {
+            get { return activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (value == activeSelfValue || destroyed)
+                return;
+
+            bool wasActive = activeInHierarchy;
+            activeSelfValue = value;
+
+            if (wasActive != activeInHierarchy)
+                Runtime.ActivationChanged(this, !wasActive);
+        }
+
+        public bool CompareTag(string value)
+        {
+            return tag == value;
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type type)
+        {
+            Component component = CreateComponent(type);
+
+            if (component is MonoBehaviour)
+                SerializedFields.FillDefaults(component);
+
+            if (activeInHierarchy)
+                Runtime.Activate(component);
+
+            return component;
+        }
+
+        internal Component CreateComponent(Type type)
+        {
+            if (typeof(RectTransform).IsAssignableFrom(type))
+            {
+                ReplaceTransform(new RectTransform());
+                return transform;
+            }
+
+            Component component = (Component)Activator.CreateInstance(type, true);
+            Attach(component);
+            Runtime.Register(component);
+            return component;
+        }
+
+        private void Attach(Component component)
+        {
+            component.gameObject = this;
+            components.Add(component);
+        }
+
+        private void ReplaceTransform(Transform replacement)
+        {
+            Transform old = transform;
+            replacement.CopyFrom(old);
+            components[components.IndexOf(old)] = replacement;
+            replacement.gameObject = this;
+            transform = replacement;
+            old.destroyed = true;
+        }
+
+        internal void Detach(Component component)
+        {
+            components.Remove(component);
+        }
+
+        public T GetComponent<T>()
+        {
+            foreach (Component component in components)
+            {
+                if (component is T match && !component.destroyed)
+                    return match;
+            }
+
+            return default(T);
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component component in components)
+            {
+                if (type.IsInstanceOfType(component) && !component.destroyed)
+                    return component;
+            }
+
+            return null;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            var result = new List<T>();
+
+            foreach (Component component in components)
+            {
+                if (component is T match && !component.destroyed)
+                    result.Add(match);
+            }
+
+            return result.ToArray();
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive = false)
+        {
+            T[] found = GetComponentsInChildren<T>(includeInactive);
+            return found.Length > 0 ? found[0] : default(T);
+        }
+
+        // Depth first, this object first; inactive objects only when asked for.
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            var result = new List<T>();
+            CollectInChildren(this, includeInactive, result);
+            return result.ToArray();
+        }
+
+        private static void CollectInChildren<T>(GameObject target, bool includeInactive, List<T> result)
+        {
+            if (!includeInactive && !target.activeInHierarchy)
+                return;
+
+            result.AddRange(target.GetComponents<T>());
+
+            foreach (Transform child in target.transform.children.ToArray())
+                CollectInChildren(child.gameObject, includeInactive, result);
+        }
+
+        public T GetComponentInParent<T>(bool includeInactive = false)
+        {
+            for (Transform current = transform; current != null; current = current.parent)
+            {
+                if (!includeInactive && !current.gameObject.activeInHierarchy)
+                    continue;
+
+                T found = current.gameObject.GetComponent<T>();
+
+                if (found != null)
+                    return found;
+            }
+
+            return default(T);
+        }
+
+        internal override void OnDestroyed()
+        {
+            foreach (Component component in components)
+                component.destroyed = true;
+        }
+    }
+}

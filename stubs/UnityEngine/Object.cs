@@ -1,0 +1,120 @@
+// Stand-in for UnityEngine.Object: names, Instantiate, Destroy at the end of the frame, Unity's fake null.
+using System;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        private static int lastId;
+
+        private readonly int instanceId = ++lastId;
+
+        private string objectName;
+
+        internal bool destroyed;
+
+        public virtual string name
+        {
+            get { return objectName; }
+            set { objectName = value; }
+        }
+
+        public int GetInstanceID()
+        {
+            return instanceId;
+        }
+
+        public override string ToString()
+        {
+            return string.Format("{0} ({1})", name, GetType().FullName);
+        }
+
+        public override bool Equals(object other)
+        {
+            return other is Object && this == (Object)other;
+        }
+
+        public override int GetHashCode()
+        {
+            return GetInstanceID();
+        }
+
+        // A destroyed object compares equal to null, as in Unity.
+        public static bool operator ==(Object x, Object y)
+        {
+            bool xNull = ReferenceEquals(x, null) || x.destroyed;
+            bool yNull = ReferenceEquals(y, null) || y.destroyed;
+
+            if (xNull || yNull)
+                return xNull && yNull;
+
+            return ReferenceEquals(x, y);
+        }
+
+        public static bool operator !=(Object x, Object y)
+        {
+            return !(x == y);
+        }
+
+        public static implicit operator bool(Object exists)
+        {
+            return exists != null;
+        }
+
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            return (T)Instantiate((Object)original);
+        }
+
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        {
+            return (T)Instantiate((Object)original, parent);
+        }
+
+        public static Object Instantiate(Object original)
+        {
+            return Instantiate(original, null);
+        }
+
+        public static Object Instantiate(Object original, Transform parent)
+        {
+            if (original == null)
+                throw new ArgumentException("The Object you want to instantiate is null.");
+
+            return SerializedFields.Clone(original, parent);
+        }
+
+        public static void Destroy(Object target, float delay = 0f)
+        {
+            if (target == null)
+                return;
+
+            Runtime.ScheduleDestroy(target, delay);
+        }
+
+        public static void DestroyImmediate(Object target)
+        {
+            if (target == null)
+                return;
+
+            Runtime.DestroyNow(target);
+        }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            // There is one scene and it is never unloaded, so every object survives anyway.
+        }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            foreach (Object found in Runtime.FindObjects(typeof(T)))
+                return (T)found;
+
+            return null;
+        }
+
+        internal virtual void OnDestroyed()
+        {
+        }
+    }
+}

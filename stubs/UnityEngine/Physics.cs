@@ -1,0 +1,270 @@
+// Stand-in for Unity's 3D physics, plain: bodies move by their velocity, overlapping boxes send enter/exit, rays hit boxes.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum ForceMode
+    {
+        Force = 0,
+        Acceleration = 5,
+        Impulse = 1,
+        VelocityChange = 2
+    }
+
+    [Flags]
+    public enum RigidbodyConstraints
+    {
+        None = 0,
+        FreezePositionX = 2,
+        FreezePositionY = 4,
+        FreezePositionZ = 8,
+        FreezeRotationX = 16,
+        FreezeRotationY = 32,
+        FreezeRotationZ = 64,
+        FreezePosition = 14,
+        FreezeRotation = 112,
+        FreezeAll = 126
+    }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity;
+        public Vector3 angularVelocity;
+        public float drag;
+        public float mass = 1f;
+        public bool useGravity = true;
+        public bool isKinematic;
+        public bool detectCollisions = true;
+        public RigidbodyConstraints constraints;
+
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        {
+            switch (mode)
+            {
+                case ForceMode.Force:
+                    velocity += force / mass * Time.fixedDeltaTime;
+                    break;
+                case ForceMode.Acceleration:
+                    velocity += force * Time.fixedDeltaTime;
+                    break;
+                case ForceMode.Impulse:
+                    velocity += force / mass;
+                    break;
+                default:
+                    velocity += force;
+                    break;
+            }
+        }
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled = true;
+        public bool isTrigger;
+
+        public Rigidbody attachedRigidbody
+        {
+            get { return GetComponentInParent<Rigidbody>(true); }
+        }
+
+        public virtual Bounds bounds
+        {
+            get { return new Bounds(transform.position, Vector3.zero); }
+        }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center = Vector3.zero;
+        public Vector3 size = Vector3.one;
+
+        // Axis-aligned: the box ignores the object's rotation.
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 scale = transform.lossyScale;
+                Vector3 worldSize = Vector3.Scale(size, new Vector3(Math.Abs(scale.x), Math.Abs(scale.y), Math.Abs(scale.z)));
+                return new Bounds(transform.TransformPoint(center), worldSize);
+            }
+        }
+    }
+
+    public class Collision
+    {
+        public Collider collider { get; internal set; }
+
+        public Rigidbody rigidbody
+        {
+            get { return collider.attachedRigidbody; }
+        }
+
+        public GameObject gameObject
+        {
+            get { return collider.gameObject; }
+        }
+
+        public Transform transform
+        {
+            get { return collider.transform; }
+        }
+    }
+
+    public struct RaycastHit
+    {
+        public Collider collider { get; internal set; }
+        public Vector3 point { get; internal set; }
+        public float distance { get; internal set; }
+
+        public Transform transform
+        {
+            get { return collider == null ? null : collider.transform; }
+        }
+
+        public Rigidbody rigidbody
+        {
+            get { return collider == null ? null : collider.attachedRigidbody; }
+        }
+    }
+
+    public static class Physics
+    {
+        public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+
+        private static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
+        {
+            return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance);
+        }
+
+        // The nearest box the ray enters; a box that holds the origin is not hit.
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
+        {
+            var ray = new Ray(origin, direction);
+            hitInfo = new RaycastHit();
+            float nearest = maxDistance;
+
+            foreach (Collider collider in Active())
+            {
+                Bounds box = collider.bounds;
+
+                if (box.Contains(origin) || !box.IntersectRay(ray, out float distance) || distance > nearest)
+                    continue;
+
+                nearest = distance;
+                hitInfo = new RaycastHit { collider = collider, distance = distance, point = ray.GetPoint(distance) };
+            }
+
+            return hitInfo.collider != null;
+        }
+
+        private static List<Collider> Active()
+        {
+            return Runtime.Live<Collider>().Where(collider => collider.enabled && Detects(collider.attachedRigidbody)).ToList();
+        }
+
+        private static bool Detects(Rigidbody body)
+        {
+            return body == null || body.detectCollisions;
+        }
+
+        internal static void Step(float deltaTime)
+        {
+            foreach (Rigidbody body in Runtime.Live<Rigidbody>())
+            {
+                if (!body.isKinematic)
+                    body.transform.position += body.velocity * deltaTime;
+            }
+
+            List<Collider> active = Active();
+            var now = new HashSet<(Collider, Collider)>();
+
+            foreach (Collider moving in active.Where(collider => collider.attachedRigidbody != null))
+            {
+                foreach (Collider other in active)
+                {
+                    if (other == moving || other.attachedRigidbody == moving.attachedRigidbody)
+                        continue;
+
+                    var pair = moving.GetInstanceID() < other.GetInstanceID() ? (moving, other) : (other, moving);
+
+                    if (!now.Contains(pair) && moving.bounds.Intersects(other.bounds))
+                        now.Add(pair);
+                }
+            }
+
+            HashSet<(Collider, Collider)> before = touching;
+            touching = now;
+
+            foreach (var pair in now)
+            {
+                if (!before.Contains(pair))
+                    Report(pair, "Enter");
+                else if (pair.Item1.isTrigger || pair.Item2.isTrigger)
+                    Report(pair, "Stay");
+            }
+
+            foreach (var pair in before)
+            {
+                if (!now.Contains(pair) && active.Contains(pair.Item1) && active.Contains(pair.Item2))
+                    Report(pair, "Exit");
+            }
+        }
+
+        // Triggers when either is one, else collisions when a body is not kinematic; both sides hear of it.
+        private static void Report((Collider first, Collider second) pair, string phase)
+        {
+            bool trigger = pair.first.isTrigger || pair.second.isTrigger;
+
+            if (!trigger && !IsDynamic(pair.first) && !IsDynamic(pair.second))
+                return;
+
+            string message = (trigger ? "OnTrigger" : "OnCollision") + phase;
+            Send(pair.first, message, trigger ? (object)pair.second : new Collision { collider = pair.second });
+            Send(pair.second, message, trigger ? (object)pair.first : new Collision { collider = pair.first });
+        }
+
+        private static bool IsDynamic(Collider collider)
+        {
+            Rigidbody body = collider.attachedRigidbody;
+            return body != null && !body.isKinematic;
+        }
+
+        // Physics messages reach disabled scripts too, as in Unity.
+        private static void Send(Collider receiver, string message, object argument)
+        {
+            var targets = new List<GameObject> { receiver.gameObject };
+            Rigidbody body = receiver.attachedRigidbody;
+
+            if (body != null && body.gameObject != receiver.gameObject)
+                targets.Add(body.gameObject);
+
+            foreach (GameObject target in targets)
+            {
+                foreach (MonoBehaviour behaviour in target.GetComponents<MonoBehaviour>())
+                {
+                    if (behaviour.awoken && !behaviour.destroyed && target.activeInHierarchy)
+                        Messages.Send(behaviour, message, argument);
+                }
+            }
+        }
+
+        internal static void Clear()
+        {
+            gravity = new Vector3(0f, -9.81f, 0f);
+            touching = new HashSet<(Collider, Collider)>();
+        }
+    }
+
+    public class Collider2D : Component
+    {
+    }
+
+    public class Collision2D
+    {
+        public Collider2D collider { get; internal set; }
+    }
+}
