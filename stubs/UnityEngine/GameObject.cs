@@ -159,10 +159,15 @@ namespace UnityEngine
             return result.ToArray();
         }
 
+        // This object is always searched; its children only while active, unless asked for.
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            T[] found = GetComponentsInChildren<T>(includeInactive);
-            return found.Length > 0 ? found[0] : default(T);
+            var found = new List<T>(GetComponents<T>());
+
+            foreach (Transform child in transform.children)
+                CollectInChildren(child.gameObject, includeInactive, found);
+
+            return found.Count > 0 ? found[0] : default(T);
         }
 
         // Depth first, this object first; inactive objects only when asked for.
@@ -184,11 +189,12 @@ namespace UnityEngine
                 CollectInChildren(child.gameObject, includeInactive, result);
         }
 
+        // This object is always searched; its parents only while active, unless asked for.
         public T GetComponentInParent<T>(bool includeInactive = false)
         {
             for (Transform current = transform; current != null; current = current.parent)
             {
-                if (!includeInactive && !current.gameObject.activeInHierarchy)
+                if (current != transform && !includeInactive && !current.gameObject.activeInHierarchy)
                     continue;
 
                 T found = current.gameObject.GetComponent<T>();

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Object: names, Instantiate, Destroy at the end of the frame, Unity's fake null.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -107,10 +108,13 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (Object found in Runtime.FindObjects(typeof(T)))
-                return (T)found;
+            T[] found = FindObjectsOfType<T>();
+            return found.Length > 0 ? found[0] : null;
+        }
 
-            return null;
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Runtime.FindObjects(typeof(T)).Cast<T>().ToArray();
         }
 
         internal virtual void OnDestroyed()

@@ -1,4 +1,4 @@
-// Stand-in for Unity's 3D physics, plain: bodies move by their velocity, overlapping boxes send enter/exit, rays hit boxes.
+// Stand-in for Unity's 3D physics, plain: bodies move by their velocity (with drag), overlapping boxes send enter/exit, rays hit boxes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -175,8 +175,12 @@ namespace UnityEngine
         {
             foreach (Rigidbody body in Runtime.Live<Rigidbody>())
             {
-                if (!body.isKinematic)
-                    body.transform.position += body.velocity * deltaTime;
+                if (body.isKinematic)
+                    continue;
+
+                // Linear drag, as Unity damps it, before the body moves.
+                body.velocity *= 1f / (1f + deltaTime * body.drag);
+                body.transform.position += body.velocity * deltaTime;
             }
 
             List<Collider> active = Active();
