@@ -32,7 +32,7 @@ namespace CoinRush.Data
             Debug.LogFormat($"LevelListData::Updating Highest Reached::{HighestCompleted} --> {CurrentLevel}");
 
             // Only raises the record, never lowers it.
-            if (CurrentLevel > HighestCompleted)
+            if (CurrentLevel >= HighestCompleted)
             {
                 HighestCompleted = CurrentLevel;
 
