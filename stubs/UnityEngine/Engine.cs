@@ -44,6 +44,7 @@ namespace UnityEngine
             RenderSettings.fogColor = Color.gray;
             Application.currentPlatform = RuntimePlatform.Android;
             Application.quitRequested = false;
+            Application.targetFrameRate = -1;
             AndroidSdkLevel = 0;
             Debug.debugBuild = true;
             SetScreen(1080, 1920, new Rect(0, 0, 1080, 1920));
