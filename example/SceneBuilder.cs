@@ -92,6 +92,10 @@ public class SceneBuilder
         foreach (GameObject screen in all.Where(screen => screen.activeInHierarchy))
             lines.Add("screen " + screen.name + ": " + string.Join(" | ", Texts(screen)));
 
+        GameObject debugView = Run.GetComponent<LevelDebugManager>().DebugView;
+        if (debugView.activeInHierarchy)
+            lines.Add("debug view: " + string.Join(" | ", Texts(debugView)).Replace("\n", " "));
+
         lines.Add(string.Format("coin: {0} {1}", Coin.transform.position, Coin.alive ? "rolling" : "stopped"));
         lines.Add(string.Format("level: {0}  coins: {1}", Run.GetComponent<LevelFunnelManager>().CurrentLevel + 1, GameCurrencyManager.Instance.CurrentAmount));
         return string.Join(Environment.NewLine, lines);

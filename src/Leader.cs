@@ -72,7 +72,7 @@ public class Leader : MonoBehaviour
 
         // Followers appear as history builds. For example, 45 poses at spacing 20 gives 2
         // followers.
-        int DesiredFollowerCount = Mathf.FloorToInt((float)PosRotList.Count / (float)FollowerDif);
+        int DesiredFollowerCount = Mathf.Min(FollowerCount, Mathf.FloorToInt((float)PosRotList.Count / (float)FollowerDif));
 
         for (int i = 0; i < DesiredFollowerCount; i++)
         {

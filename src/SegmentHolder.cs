@@ -37,6 +37,11 @@ public class SegmentHolder : MonoBehaviour
         Inst = this;
     }
 
+    void Start()
+    {
+        Reset();
+    }
+
     private void Update()
     {
         UpdateStep();

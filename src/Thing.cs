@@ -11,7 +11,7 @@ public class Thing : MonoBehaviour
     /// </summary>
     public bool IsThingInBounds(Thing thing, Vector3 boundsSize)
     {
-        // Bounds is recreated on demand because a failed check below destroys it.
+        // Bounds is created on demand when the thing has none.
         if(Bounds == null)
         {
             Bounds = new GameObject("Bounds").transform;
@@ -32,9 +32,6 @@ public class Thing : MonoBehaviour
                 }
             }
         }
-
-        // Only the no-overlap path destroys Bounds; after a hit it stays for the next call.
-        DestroyImmediate(Bounds.gameObject);
 
         return false;
     }

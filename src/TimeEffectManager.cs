@@ -7,6 +7,7 @@ public class TimeEffectManager : MonoBehaviour
     public static TimeEffectManager Inst;
 
     private float slowMoActivationTime;
+    private bool slowMoActive;
 
     public AnimationCurve SlowMoCurve;
 
@@ -17,11 +18,17 @@ public class TimeEffectManager : MonoBehaviour
 
     private void Update()
     {
-
+        if (slowMoActive)
+        {
+            float elapsed = Time.realtimeSinceStartup - slowMoActivationTime;
+            Time.timeScale = SlowMoCurve.Evaluate(elapsed);
+            slowMoActive = elapsed < SlowMoCurve[SlowMoCurve.length - 1].time;
+        }
     }
 
     public void ActivateSlowMo()
     {
-
+        slowMoActivationTime = Time.realtimeSinceStartup;
+        slowMoActive = true;
     }
 }

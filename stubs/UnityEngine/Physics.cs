@@ -1,4 +1,4 @@
-// Stand-in for Unity's 3D physics, plain: bodies move by their velocity (with drag), overlapping boxes send enter/exit, rays hit boxes.
+// Stand-in for Unity's 3D and 2D physics, plain: bodies move by their velocity (3D with drag), overlapping boxes send enter/exit (2D ones the 2D messages), rays hit 3D boxes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -59,7 +59,18 @@ namespace UnityEngine
         }
     }
 
-    public class Collider : Component
+    // What a step needs of a 3D or a 2D collider: pairs form only between colliders of one kind.
+    internal interface IShape
+    {
+        Component Body { get; }
+        bool Dynamic { get; }
+        bool IsTrigger { get; }
+        Bounds Box { get; }
+        string Kind { get; }
+        object Contact { get; }
+    }
+
+    public class Collider : Component, IShape
     {
         public bool enabled = true;
         public bool isTrigger;
@@ -73,6 +84,13 @@ namespace UnityEngine
         {
             get { return new Bounds(transform.position, Vector3.zero); }
         }
+
+        Component IShape.Body => attachedRigidbody;
+        bool IShape.Dynamic => attachedRigidbody != null && !attachedRigidbody.isKinematic;
+        bool IShape.IsTrigger => isTrigger;
+        Bounds IShape.Box => bounds;
+        string IShape.Kind => "";
+        object IShape.Contact => new Collision { collider = this };
     }
 
     public class BoxCollider : Collider
@@ -133,7 +151,7 @@ namespace UnityEngine
     {
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
-        private static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        private static HashSet<(IShape, IShape)> touching = new HashSet<(IShape, IShape)>();
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
         {
@@ -183,31 +201,37 @@ namespace UnityEngine
                 body.transform.position += body.velocity * deltaTime;
             }
 
-            List<Collider> active = Active();
-            var now = new HashSet<(Collider, Collider)>();
-
-            foreach (Collider moving in active.Where(collider => collider.attachedRigidbody != null))
+            foreach (Rigidbody2D body in Runtime.Live<Rigidbody2D>())
             {
-                foreach (Collider other in active)
+                if (!body.isKinematic)
+                    body.transform.position += (Vector3)body.velocity * deltaTime;
+            }
+
+            List<IShape> active = Active().Concat<IShape>(Runtime.Live<Collider2D>().Where(collider => collider.enabled)).ToList();
+            var now = new HashSet<(IShape, IShape)>();
+
+            foreach (IShape moving in active.Where(collider => collider.Body != null))
+            {
+                foreach (IShape other in active)
                 {
-                    if (other == moving || other.attachedRigidbody == moving.attachedRigidbody)
+                    if (other == moving || other.Body == moving.Body || other.Kind != moving.Kind)
                         continue;
 
-                    var pair = moving.GetInstanceID() < other.GetInstanceID() ? (moving, other) : (other, moving);
+                    var pair = ((Component)moving).GetInstanceID() < ((Component)other).GetInstanceID() ? (moving, other) : (other, moving);
 
-                    if (!now.Contains(pair) && moving.bounds.Intersects(other.bounds))
+                    if (!now.Contains(pair) && moving.Box.Intersects(other.Box))
                         now.Add(pair);
                 }
             }
 
-            HashSet<(Collider, Collider)> before = touching;
+            HashSet<(IShape, IShape)> before = touching;
             touching = now;
 
             foreach (var pair in now)
             {
                 if (!before.Contains(pair))
                     Report(pair, "Enter");
-                else if (pair.Item1.isTrigger || pair.Item2.isTrigger)
+                else if (pair.Item1.IsTrigger || pair.Item2.IsTrigger)
                     Report(pair, "Stay");
             }
 
@@ -219,31 +243,25 @@ namespace UnityEngine
         }
 
         // Triggers when either is one, else collisions when a body is not kinematic; both sides hear of it.
-        private static void Report((Collider first, Collider second) pair, string phase)
+        private static void Report((IShape first, IShape second) pair, string phase)
         {
-            bool trigger = pair.first.isTrigger || pair.second.isTrigger;
+            bool trigger = pair.first.IsTrigger || pair.second.IsTrigger;
 
-            if (!trigger && !IsDynamic(pair.first) && !IsDynamic(pair.second))
+            if (!trigger && !pair.first.Dynamic && !pair.second.Dynamic)
                 return;
 
-            string message = (trigger ? "OnTrigger" : "OnCollision") + phase;
-            Send(pair.first, message, trigger ? (object)pair.second : new Collision { collider = pair.second });
-            Send(pair.second, message, trigger ? (object)pair.first : new Collision { collider = pair.first });
-        }
-
-        private static bool IsDynamic(Collider collider)
-        {
-            Rigidbody body = collider.attachedRigidbody;
-            return body != null && !body.isKinematic;
+            string message = (trigger ? "OnTrigger" : "OnCollision") + phase + pair.first.Kind;
+            Send(pair.first, message, trigger ? pair.second : pair.second.Contact);
+            Send(pair.second, message, trigger ? pair.first : pair.first.Contact);
         }
 
         // Physics messages reach disabled scripts too, as in Unity.
-        private static void Send(Collider receiver, string message, object argument)
+        private static void Send(IShape receiver, string message, object argument)
         {
-            var targets = new List<GameObject> { receiver.gameObject };
-            Rigidbody body = receiver.attachedRigidbody;
+            var targets = new List<GameObject> { ((Component)receiver).gameObject };
+            Component body = receiver.Body;
 
-            if (body != null && body.gameObject != receiver.gameObject)
+            if (body != null && body.gameObject != targets[0])
                 targets.Add(body.gameObject);
 
             foreach (GameObject target in targets)
@@ -259,12 +277,56 @@ namespace UnityEngine
         internal static void Clear()
         {
             gravity = new Vector3(0f, -9.81f, 0f);
-            touching = new HashSet<(Collider, Collider)>();
+            touching = new HashSet<(IShape, IShape)>();
         }
     }
 
-    public class Collider2D : Component
+    public class Rigidbody2D : Component
     {
+        public Vector2 velocity;
+        public bool isKinematic;
+    }
+
+    // Boxes in the xy plane: z plays no part.
+    public class Collider2D : Component, IShape
+    {
+        public bool enabled = true;
+        public bool isTrigger;
+
+        private Rigidbody2D Attached
+        {
+            get { return GetComponentInParent<Rigidbody2D>(true); }
+        }
+
+        internal virtual Vector2 Size
+        {
+            get { return Vector2.zero; }
+        }
+
+        Component IShape.Body => Attached;
+        bool IShape.Dynamic => Attached != null && !Attached.isKinematic;
+        bool IShape.IsTrigger => isTrigger;
+        string IShape.Kind => "2D";
+        object IShape.Contact => new Collision2D { collider = this };
+
+        Bounds IShape.Box
+        {
+            get
+            {
+                Vector3 scale = transform.lossyScale;
+                return new Bounds((Vector2)transform.position, new Vector2(Size.x * Math.Abs(scale.x), Size.y * Math.Abs(scale.y)));
+            }
+        }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = Vector2.one;
+
+        internal override Vector2 Size
+        {
+            get { return size; }
+        }
     }
 
     public class Collision2D

@@ -1,0 +1,323 @@
+using System.Collections.Generic;
+using System.Linq;
+using CoinRush.Components;
+using CoinRush.Components.SegmentComponents;
+using CoinRush.Enums;
+using UnityEngine;
+using Xunit;
+
+public class ObstacleTests
+{
+    // An obstacle beside the track, built asleep and woken as a scene load would.
+    private static GameObject Obstacle(Vector3 position, params System.Type[] components)
+    {
+        GameObject entity = Asleep("Obstacle");
+        entity.transform.position = position;
+        entity.AddComponent<Rigidbody>().drag = 1f;
+        entity.AddComponent<BoxCollider>();
+        new GameObject("Graphic").transform.SetParent(entity.transform, false);
+
+        foreach (System.Type type in components)
+            entity.AddComponent(type);
+
+        return entity;
+    }
+
+    private static GameObject Asleep(string name, Transform parent = null)
+    {
+        var entity = new GameObject(name);
+        entity.SetActive(parent != null);
+        entity.transform.SetParent(parent);
+        return entity;
+    }
+
+    private static void Toggle(GameObject entity)
+    {
+        entity.SetActive(false);
+        entity.SetActive(true);
+    }
+
+    [Theory]
+    [InlineData(EnemyCoin.MovementType.Pursue)]
+    [InlineData(EnemyCoin.MovementType.Slalom)]
+    public void EnemyCoinWakesNearTheCoinSteersTumblesOnAHitAndResets(EnemyCoin.MovementType type)
+    {
+        SceneBuilder scene = Play.Start();
+        GameObject entity = Obstacle(new Vector3(10f, 0.5f, 60f), typeof(EnemyCoin));
+        var enemy = entity.GetComponent<EnemyCoin>();
+        var body = entity.GetComponent<Rigidbody>();
+        enemy.movementType = type;
+        enemy.Graphic = entity.transform.Find("Graphic");
+        entity.SetActive(true);
+
+        scene.Tap("Play");
+        Engine.Run(0.5f);
+        Assert.True(!enemy.alive && body.isKinematic);
+
+        Engine.Run(1.5f);
+        Assert.True(enemy.alive && !body.isKinematic);
+        Assert.True(enemy.Graphic.localEulerAngles.x > 0f && entity.transform.forward.z < 0.99f);
+        Assert.True(type == EnemyCoin.MovementType.Slalom || entity.transform.forward.x < 0f);
+        Assert.InRange(new Vector3(body.velocity.x, 0f, body.velocity.z).magnitude, 19f, 20f);
+
+        enemy.HitObstacle(scene.Coin.gameObject);
+        Quaternion heading = entity.transform.rotation;
+        Engine.Run(0.5f);
+        Assert.True(body.constraints == RigidbodyConstraints.None && body.drag == 0f);
+        Assert.Equal(heading, entity.transform.rotation);
+
+        Toggle(entity);
+        Assert.True(!enemy.alive && body.isKinematic && body.drag == 1f);
+        Assert.Equal(new Vector3(10f, 0.5f, 60f), entity.transform.position);
+        Assert.Equal(Quaternion.identity, entity.transform.rotation);
+        Play.NoExceptions();
+    }
+
+    [Fact]
+    public void RollingShapeSpinsAboutItsRightAxisOnceTheCoinIsNear()
+    {
+        SceneBuilder scene = Play.Start();
+        GameObject entity = Obstacle(new Vector3(10f, 0.5f, 60f), typeof(RollingShape));
+        entity.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+        var body = entity.GetComponent<Rigidbody>();
+        entity.SetActive(true);
+
+        scene.Tap("Play");
+        Engine.Run(0.5f);
+        Assert.Equal(Vector3.zero, body.angularVelocity);
+
+        Engine.Run(1.5f);
+        Assert.Equal(entity.transform.right * 100f, body.angularVelocity);
+
+        Toggle(entity);
+        Assert.Equal(Vector3.zero, body.angularVelocity);
+        Play.NoExceptions();
+    }
+
+    [Theory]
+    [InlineData(false, false, false, 4f)]
+    [InlineData(false, true, false, 0f)]
+    [InlineData(true, false, false, -1f)]
+    [InlineData(false, false, true, 0f)]
+    public void MoverFollowsItsCurveOnceTheCoinIsNear(bool repeat, bool reverse, bool dud, float endY)
+    {
+        SceneBuilder scene = Play.Start();
+        GameObject entity = Obstacle(new Vector3(10f, 0f, 40f), typeof(Mover));
+        var mover = entity.GetComponent<Mover>();
+        var box = entity.GetComponent<BoxCollider>();
+        mover.Curve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+        mover.MoveEndPos = new Vector3(0f, 4f, 0f);
+        mover.PosMod = new Vector3(1f, 0f, 0f);
+        mover.MoveDuration = 1f;
+        mover.ActivationDistance = 20f;
+        mover.ActivationDistMod = 2f;
+        mover.Repeat = repeat;
+        mover.Reverse = reverse;
+        mover.DudChance = dud ? 1f : 0f;
+        mover.DisableColliderOnActivation = true;
+        entity.SetActive(true);
+
+        Assert.InRange(entity.transform.position.x, 9f, 11f);
+        Assert.Equal(reverse ? 4f : 0f, entity.transform.position.y);
+
+        scene.Tap("Play");
+        Engine.Run(1f);
+        Assert.True(box.enabled);
+
+        Engine.Run(1.5f);
+        Assert.Equal(dud, box.enabled);
+        Engine.Run(2f);
+        if (endY >= 0f)
+            Assert.Equal(endY, entity.transform.position.y, 3);
+        else
+            Assert.InRange(entity.transform.position.y, 0f, 3.99f);
+
+        Toggle(entity);
+        Assert.True(box.enabled);
+        Play.NoExceptions();
+    }
+
+    [Fact]
+    public void LeaderPlacesUpToFollowerCountFollowersOnItsPastPoses()
+    {
+        SceneBuilder scene = Play.Start();
+        GameObject follower = Asleep("Follower", scene.Prefabs.transform);
+        follower.AddComponent<Rigidbody>();
+        follower.AddComponent<Follower>();
+
+        GameObject entity = Obstacle(new Vector3(10f, 0.5f, 60f), typeof(EnemyCoin), typeof(Leader));
+        entity.GetComponent<EnemyCoin>().Graphic = entity.transform.Find("Graphic");
+        var leader = entity.GetComponent<Leader>();
+        leader.FollowerPrefab = follower;
+        leader.FollowerCount = 3;
+        leader.FollowerDif = 5;
+        entity.SetActive(true);
+
+        scene.Tap("Play");
+        Engine.Run(3f);
+        Assert.Equal(3, leader.FollowerList.Count);
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.True(leader.FollowerList[i].GetComponent<Rigidbody>().isKinematic);
+            Assert.Equal(leader.PosRotList[leader.PosRotList.Count - 5 * (i + 1)].pos, leader.FollowerList[i].transform.position);
+        }
+
+        List<Follower> followers = leader.FollowerList.ToList();
+        Toggle(entity);
+        Assert.Empty(leader.FollowerList);
+        Assert.All(followers, one => Assert.False(one.gameObject.activeSelf));
+        Play.NoExceptions();
+    }
+
+    [Fact]
+    public void AnObstacleJustPassedGetsAFadedMaterialCopyOnce()
+    {
+        SceneBuilder scene = Play.Start();
+        var block = new GameObject("Block") { tag = "Enemy" };
+        block.transform.position = new Vector3(0f, 0.5f, 25f);
+        block.AddComponent<BoxCollider>().isTrigger = true;
+        var shared = new Material(Shader.Find("Standard")) { color = Color.red };
+        var renderer = block.AddComponent<MeshRenderer>();
+        renderer.sharedMaterial = shared;
+
+        scene.Tap("Play");
+        Engine.Run(3f);
+
+        Assert.Single(block.GetComponents<FadedObstacle>());
+        Assert.NotSame(shared, renderer.sharedMaterial);
+        Assert.Equal(0.2f, renderer.sharedMaterial.GetColor("_Color").a, 3);
+        Assert.Equal(Color.red, shared.color);
+        Assert.Single(Engine.Log, line => line.Contains("Fading::Block"));
+        Play.NoExceptions();
+    }
+
+    [Theory]
+    [InlineData(EndlessGeneratorType.FromPrefabList)]
+    [InlineData(EndlessGeneratorType.Shuffled)]
+    public void SegmentHolderLaysSegmentsAheadRemovesPassedOnesAndStopsWhenTheCoinFell(EndlessGeneratorType type)
+    {
+        Engine.Echo = false;
+        Engine.Reset();
+        GameObject prefabs = Asleep("Prefabs");
+
+        GameObject Segment(string name, float length)
+        {
+            var segment = Asleep(name, prefabs.transform).AddComponent<Segment>();
+            segment.StartPos = Asleep("StartPos", segment.transform).transform;
+            segment.EndPos = Asleep("EndPos", segment.transform).transform;
+            segment.EndPos.localPosition = new Vector3(0f, 0f, length);
+            return segment.gameObject;
+        }
+
+        GameObject world = Asleep("Endless");
+        world.AddComponent<GameStateManager>();
+        var holder = world.AddComponent<SegmentHolder>();
+        holder.GeneratorType = type;
+        holder.StartSegment = Segment("Start", 10f);
+        holder.SegmentPrefabList.Add(Segment("Short", 10f));
+        holder.SegmentPrefabList.Add(Segment("Long", 20f));
+        holder.MaxSegmentCount = 4;
+        holder.PlayerTransform = new GameObject("Player").transform;
+        var manager = Asleep("Game").AddComponent<RunManager>();
+        world.SetActive(true);
+        Engine.Frame();
+
+        Assert.Equal(4, holder.SegmentList.Count);
+        Assert.Equal("Start", holder.SegmentList[0].name);
+        for (int i = 1; i < 4; i++)
+            Assert.Equal(holder.SegmentList[i - 1].EndPos.position, holder.SegmentList[i].StartPos.position);
+
+        holder.PlayerTransform.position = new Vector3(0f, 0f, 21f);
+        Engine.Run(0.05f);
+        Assert.Equal(4, holder.SegmentList.Count);
+        Assert.NotEqual("Start", holder.SegmentList[0].name);
+
+        manager.CoinFell();
+        holder.PlayerTransform.position = new Vector3(0f, 0f, 200f);
+        Engine.Run(0.5f);
+        Assert.Equal(GameStateManager.State.GameOver, GameStateManager.gameStateManager.state);
+        Assert.Equal(4, holder.SegmentList.Count);
+        Play.NoExceptions();
+    }
+
+    [Fact]
+    public void DisperserPlacesScaledThingsInsideItsBoundsWithoutOverlapAndClears()
+    {
+        Engine.Echo = false;
+        Engine.Reset();
+        var thing = Asleep("Rock", Asleep("Prefabs").transform).AddComponent<Thing>();
+        thing.Bounds = Asleep("Bounds", thing.transform).transform;
+        thing.Bounds.localScale = new Vector3(2f, 1f, 2f);
+
+        var disperser = new GameObject("Disperser").AddComponent<Disperser>();
+        disperser.transform.position = new Vector3(100f, 0f, 50f);
+        disperser.Bounds = new GameObject("Area").transform;
+        disperser.Bounds.localScale = new Vector3(20f, 1f, 20f);
+        disperser.ThingPrefabList.Add(thing.gameObject);
+        disperser.ThingBoundSize = new Vector3(2f, 1f, 2f);
+        disperser.MaxThings = 30;
+        disperser.Generate();
+
+        List<Thing> things = disperser.ThingList;
+        Assert.InRange(things.Count, 5, 30);
+        foreach (Thing one in things)
+        {
+            Vector3 offset = one.transform.position - disperser.transform.position, scale = one.transform.localScale;
+            Assert.True(Mathf.Abs(offset.x) <= 10f - scale.x && Mathf.Abs(offset.z) <= 10f - scale.z);
+            Assert.InRange(scale.x, 0.75f, 1.25f);
+            foreach (Thing other in things.Where(other => other != one))
+            {
+                Vector3 gap = one.transform.position - other.transform.position, sum = scale + other.transform.localScale;
+                Assert.True(Mathf.Abs(gap.x) >= sum.x - 1e-4f || Mathf.Abs(gap.z) >= sum.z - 1e-4f);
+            }
+        }
+
+        disperser.Clear();
+        Assert.Empty(disperser.ThingList);
+        Assert.Empty(Object.FindObjectsOfType<Thing>());
+        Play.NoExceptions();
+    }
+
+    [Fact]
+    public void ColliderReportersReportTheirObjectsMessages()
+    {
+        Engine.Echo = false;
+        Engine.Reset();
+        var heard = new List<string>();
+        ColliderTriggerReporter3D.TriggerEnterEvent += (self, other) => heard.Add("3D enter " + other.name);
+        ColliderTriggerReporter3D.CollisionEnterEvent += (self, other) => heard.Add("3D hit " + other.gameObject.name);
+        ColliderTriggerReporter2D.TriggerEnterEvent += (self, other) => heard.Add("2D enter " + other.name);
+        ColliderTriggerReporter2D.TriggerStayEvent += (self, other) => heard.Add("2D stay " + other.name);
+        ColliderTriggerReporter2D.TriggerExitEvent += (self, other) => heard.Add("2D exit " + other.name);
+        ColliderTriggerReporter2D.CollisionEnterEvent += (self, other) => heard.Add("2D hit " + other.name);
+        ColliderTriggerReporter2D.CollisionExitEvent += (self, other) => heard.Add("2D leave " + other.name);
+
+        var ball = new GameObject("Ball");
+        ball.AddComponent<Rigidbody>().velocity = new Vector3(0f, 0f, 10f);
+        ball.AddComponent<BoxCollider>();
+        ball.AddComponent<ColliderTriggerReporter3D>();
+        var gate = new GameObject("Gate");
+        gate.transform.position = new Vector3(0f, 0f, 2f);
+        gate.AddComponent<BoxCollider>().isTrigger = true;
+        var wall = new GameObject("Wall");
+        wall.transform.position = new Vector3(0f, 0f, 5f);
+        wall.AddComponent<BoxCollider>();
+
+        var puck = new GameObject("Puck");
+        puck.AddComponent<Rigidbody2D>().velocity = new Vector2(10f, 0f);
+        puck.AddComponent<BoxCollider2D>();
+        puck.AddComponent<ColliderTriggerReporter2D>();
+        var zone = new GameObject("Zone");
+        zone.transform.position = new Vector3(2f, 0f, 40f);
+        zone.AddComponent<BoxCollider2D>().isTrigger = true;
+        var post = new GameObject("Post");
+        post.transform.position = new Vector3(5f, 0f, 0f);
+        post.AddComponent<BoxCollider2D>();
+
+        Engine.Run(1f);
+
+        Assert.Equal(new[] { "2D enter Zone", "2D exit Zone", "2D hit Post", "2D leave Post", "2D stay Zone", "3D enter Gate", "3D hit Wall" },
+            heard.Distinct().OrderBy(line => line, System.StringComparer.Ordinal));
+        Play.NoExceptions();
+    }
+}
