@@ -330,6 +330,7 @@ public class Coin : MonoBehaviour
             // Died is raised after TimeUntilDeath seconds, not at once.
             Invoke("Fall", TimeUntilDeath);
 
+            SendDeltaEvent.LogObstacleInfo(entity.name);
             this.Raise(CollidedWithObstacle, new ValueArgs<GameObject>(entity));
 
             SingletonLoad<SoundManager>.Instance.PlayVibration(HapticTypes.Failure);
@@ -341,8 +342,8 @@ public class Coin : MonoBehaviour
     {
         Debug.Log("Coin::Free Falling");
         alive = false;
-        this.Raise(Died);
         SendDeltaEvent.LogObstacleInfo(string.Empty);
+        this.Raise(Died);
         this.Raise(Falling);
     }
 

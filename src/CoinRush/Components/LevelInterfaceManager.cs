@@ -228,6 +228,7 @@ namespace CoinRush.Components
 				activeScreens.Clear();
 
 				StartRunMenu.SetActive( true );
+				StartRunMenu.GetComponentInChildren<UIComponents.NativeCampaignElement>().Activate();
 			}
 		}
 

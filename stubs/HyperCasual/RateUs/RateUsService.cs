@@ -38,8 +38,18 @@ namespace HyperCasual.RateUs
             return show;
         }
 
+        /// <summary>
+        /// On iPhone the store's own review prompt asks (only logged here); elsewhere the game's
+        /// Rate Us popup opens.
+        /// </summary>
         public void RequestRateUs()
         {
+            if (Application.platform == RuntimePlatform.IPhonePlayer)
+            {
+                Debug.Log("RateUsService::Requesting Store Review");
+                return;
+            }
+
             Debug.Log("RateUsService::Requesting Rate Us");
             RunManager.Instance.ShowRateUs();
         }
