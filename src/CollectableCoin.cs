@@ -14,6 +14,7 @@ public class CollectableCoin : MonoBehaviour
 
     public void Initialize(Vector3 position, Material material, SpawnPoint spawnPoint) {
         collectableCoinMesh = collectableCoinBody.GetComponent<MeshRenderer>();
+        collectableCoinMesh.material = material;
 
         this.position = position;
         this.spawnPoint = spawnPoint;
