@@ -1,12 +1,37 @@
+using CoinRush.Components;
 using CoinRush.Components.GameComponents;
+using CoinRush.Components.UIComponents;
 using CoinRush.Data;
+using HyperCasual.Data;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class CurrencyTests
 {
+    [Fact]
+    public void TheDebugButtonAddsCoinsThatTheHudAndTheCompletedMenuShow()
+    {
+        SceneBuilder scene = Play.Start();
+        LevelInterfaceManager screens = LevelInterfaceManager.Instance;
+        Text counter = screens.LevelHud.GetComponentInChildren<CoinsCounter>(true).coinAmmount;
+
+        Assert.True(scene.Tap("AddCurrency"));
+        Assert.Equal(120, GamePrefs.Currency.Get());
+        scene.Tap("Play");
+        Engine.Run(12f);
+
+        Assert.True(screens.LevelCompletedMenu.activeSelf);
+        Assert.Equal("120", screens.LevelCompletedMenu.GetComponent<ShowCurrentCurrency>().Display.text);
+        Assert.Equal("120", counter.text);
+        Assert.True(scene.Tap("AddCurrency"));
+        Assert.Equal("220", counter.text);
+        Assert.Equal(220, GamePrefs.Currency.Get());
+        Play.NoExceptions();
+    }
+
     [Fact]
     public void PurchaseSpendsOnlyABalanceThatCoversIt()
     {
@@ -19,5 +44,27 @@ public class CurrencyTests
         Assert.Equal(20, currency.CurrentAmount);
         Assert.True(currency.AttemptPurchase(20));
         Assert.Equal(0, GamePrefs.Currency.Get());
+    }
+
+    [Theory]
+    [InlineData(5, 3, 8)]
+    [InlineData(5, -8, 0)]
+    public void AddSavesTheBalanceFlooredAtZeroAndReportsBoth(int start, int value, int expected)
+    {
+        Engine.Reset();
+        PlayerPrefs.SetInt(GamePrefs.Currency.Key, start);
+        var currency = new GameObject("Game").AddComponent<GameCurrencyManager>();
+        currency.Initialize();
+        IntArgs added = null;
+        IntChangedArgs changed = null;
+        currency.CurrencyAdded += (sender, args) => added = args;
+        currency.CurrencyChanged += (sender, args) => changed = args;
+
+        currency.Add(value);
+
+        Assert.Equal(expected, currency.CurrentAmount);
+        Assert.Equal(expected, GamePrefs.Currency.Get());
+        Assert.Equal(value, added.Target);
+        Assert.Equal((start, expected), (changed.Previous, changed.Current));
     }
 }

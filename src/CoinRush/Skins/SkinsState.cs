@@ -28,7 +28,8 @@ namespace CoinRush.Skins
         }
 
         /// <summary>
-        /// Skins unlocked now that were still locked at the previous call, in list order.
+        /// Skins whose unlock condition is met now but was not at the previous call, in list order;
+        /// bought, default and debug-unlocked skins are not news.
         /// </summary>
         public List<SkinConfig> RefreshUnlockConditions()
         {
@@ -36,7 +37,7 @@ namespace CoinRush.Skins
 
             foreach (var skin in skinsData.skins)
             {
-                if (skin.Unlocked && !knownUnlocked.Contains(skin.id))
+                if (!skin.isPremium && skin.condition.DidComplete && !knownUnlocked.Contains(skin.id))
                 {
                     knownUnlocked.Add(skin.id);
                     unlocked.Add(skin);
