@@ -52,7 +52,7 @@ namespace CoinRush.Components
 
             // Replaces the asset reference with an instantiated copy, so progress changes do not
             // write into the shared asset.
-            LevelList = InstantiateData.Perform(this.LevelList).Validate().Initialize();
+            LevelList = InstantiateData.Perform(FindLevelList()).Validate().Initialize();
         }
 
         LevelListData FindLevelList()

@@ -171,20 +171,6 @@ namespace CoinRush.Data
                     // match.
                     ColorSchemeData newScheme = AdditionalSchemes.Pop(element);
                     AvailableSchemes.Add(newScheme);
-                    RearangeIndexes(element);
-                }
-            }
-        }
-
-        //lowers the index of items from the nums array that are above the item poped from AdditionalSchemes list with 1 so that the color loading will process correctly
-        //e.g. if index 0 has pop then all items originaly higher that 0 will be offseted by 1 so index[1] will result in index[0] , index[2] will result in index[1] and so on
-        private void RearangeIndexes(int index)
-        {
-            for (int i = 0; i < nums.Length; i++)
-            {
-                if (nums[i] > index)
-                {
-                    nums[i]--;
                 }
             }
         }
