@@ -462,6 +462,10 @@ public class SceneBuilder
         map.LevelForcedSchemes.Add(day);
         map.AdditionalSchemesTemplate.Add(Scheme("Night", Color.black, Color.blue));
         map.AdditionalSchemesTemplate.Add(Scheme("Neon", Color.green, Color.black));
+        // One additional scheme for each change level (10, 20 ... 50).
+        map.AdditionalSchemesTemplate.Add(Scheme("Dawn", Color.yellow, Color.red));
+        map.AdditionalSchemesTemplate.Add(Scheme("Storm", Color.gray, Color.black));
+        map.AdditionalSchemesTemplate.Add(Scheme("Sunset", Color.red, Color.yellow));
         map.AvailableSchemes.AddRange(map.AvailableSchemesTemplate);
         return map;
     }

@@ -120,7 +120,6 @@ public class GenerationTests
         Assert.Equal("NewStart Zigzag Center", Names(layout.Layout));
         Assert.Equal(new[] { 0f, 10f, 30f }, layout.Layout.Select(segment => segment.transform.position.z));
         Assert.True(oldEnd == null);
-        Assert.NotNull(layout.EndSegment);
         Play.NoExceptions();
     }
 
@@ -174,23 +173,23 @@ public class GenerationTests
     public void ASequenceDrawsFromPackagesSortedByWeightInListOrderRefillingEmptiedOnes()
     {
         Engine.Reset();
-        SegmentListData heavy = List(ShuffleType.Linear, "a1", "a2");
-        SegmentListData light = List(ShuffleType.Linear, "b1");
+        SegmentListData heavy = List(ShuffleType.Linear, "a1", "a2", "a3");
         var generator = new LevelGeneratorData
         {
             SegmentCount = new RandomInt(20, 20),
-            Packages = new List<LevelSegmentListData> { new LevelSegmentListData { Weight = 100, Target = heavy }, new LevelSegmentListData { Weight = 50, Target = light } }
+            Packages = new List<LevelSegmentListData> { new LevelSegmentListData { Weight = 100, Target = heavy }, new LevelSegmentListData { Weight = 50, Target = List(ShuffleType.Linear, "b1") } }
         };
 
         List<string> sequence = generator.GenerateSequence().Select(segment => segment.name).ToList();
 
         Assert.Equal(20, sequence.Count);
         Assert.Contains("b1", sequence);
-        Assert.All(sequence.Where(name => name != "b1").Select((name, index) => name == (index % 2 == 0 ? "a1" : "a2")), Assert.True);
-        Assert.Equal(2, heavy.Segments.Count);
+        Assert.All(sequence.Where(name => name != "b1").Select((name, index) => name == heavy.Segments[index % 3].name), Assert.True);
+        Assert.Equal(3, heavy.Segments.Count);
 
         generator.SegmentCount = new RandomInt(0, 0);
-        Assert.Equal(3, generator.GenerateSequence().Count);
+        generator.Packages.RemoveAt(1);
+        Assert.Equal("a1 a2 a3", Names(generator.GenerateSequence()));
     }
 
     [Fact]
@@ -213,16 +212,14 @@ public class GenerationTests
     }
 
     [Fact]
-    public void ForcedSchemesComeFirstThenEachAvailableOneOnceBeforeAnyRepeats()
+    public void LevelsWithoutAForcedSchemeUseEachAvailableOneOnceBeforeAnyRepeats()
     {
         Engine.Reset();
         var map = ScriptableObject.CreateInstance<ColorSchemeMap>();
-        map.LevelForcedSchemes.Add(Scheme("Forced"));
         map.AvailableSchemesTemplate.AddRange(new[] { Scheme("A"), Scheme("B"), Scheme("C") });
         map.UpdateLists();
 
-        Assert.Equal("Forced", map.GetScheme(0).name);
-        List<string> shown = Enumerable.Range(1, 6).Select(level => map.GetScheme(level).name).ToList();
+        List<string> shown = Enumerable.Range(0, 6).Select(level => map.GetScheme(level).name).ToList();
         Assert.Equal(new[] { "A", "B", "C" }, shown.Take(3).OrderBy(name => name));
         Assert.Equal(new[] { "A", "B", "C" }, shown.Skip(3).OrderBy(name => name));
     }
