@@ -260,7 +260,7 @@ public class SceneBuilder
     {
         Skins = ScriptableObject.CreateInstance<SkinsData>();
         Skins.skins.Add(Skin("classic", "经典", skin => skin.isDefault = true));
-        Skins.skins.Add(Skin("gold", "黄金", skin => skin.condition = new ConditionData { stat = "highest_completed_level", value = 2, description = "2 个关卡" }));
+        Skins.skins.Add(Skin("gold", "黄金", skin => skin.condition = new ConditionData { stat = "highest_completed_level", value = 1, description = "1 个关卡" }));
         Skins.skins.Add(Skin("ruby", "红宝石", skin =>
         {
             skin.isPremium = true;

@@ -21,7 +21,7 @@ public class SkinTests
         Assert.True(screens.StartRunMenu.activeSelf);
         Assert.Equal(new[] { "classic", "gold", "ruby" }, screens.SkinsScreen.GetComponentsInChildren<SkinView>().Select(view => view.name));
         scene.Tap("gold");
-        Assert.Contains("screen SkinConditionScreen: 完成 2 个关卡", scene.Show());
+        Assert.Contains("screen SkinConditionScreen: 完成 1 个关卡", scene.Show());
         scene.Tap("Close");
 
         scene.Tap("ruby");
@@ -54,8 +54,6 @@ public class SkinTests
         SceneBuilder scene = Play.Start();
         LevelInterfaceManager screens = LevelInterfaceManager.Instance;
         scene.Tap("Play");
-        // The stat that finishing a second level sets.
-        StatisticsService.SetStat("highest_completed_level", 2);
         Engine.Run(12f);
 
         Assert.Contains("screen LevelCompletedMenu: 关卡完成 | Next | NewSkin | 黄金", scene.Show());
@@ -101,7 +99,7 @@ public class SkinTests
         ruby.Unlocked = true;
         Assert.Empty(SkinsState.instance.RefreshUnlockConditions());
 
-        StatisticsService.SetStat("highest_completed_level", 2);
+        StatisticsService.SetStat("highest_completed_level", 1);
         Assert.Equal(new[] { gold }, SkinsState.instance.RefreshUnlockConditions());
         Assert.Empty(SkinsState.instance.RefreshUnlockConditions());
 
