@@ -362,7 +362,7 @@ public class SceneBuilder
         common.StartNewRun = Segment("NewStart", 10f, floor);
         common.StartNewRun.AddComponent<LevelNewStartSegment>();
         common.StartContinueRun = Segment("ContinueStart", 10f, floor);
-        common.Revive = Segment("Revive", 10f, floor);
+        common.Revive = Segment("Revive", 20f, floor);
         common.End = CreateEndSegment(floor);
         layout.CommonSegments = common;
         layout.SchemeMap = CreateSchemes();

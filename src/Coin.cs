@@ -309,6 +309,12 @@ public class Coin : MonoBehaviour
         HandleCollectable(other);
     }
 
+    private void OnCollisionEnter(Collision collision)
+    {
+        if (collision.collider.CompareTag("Enemy"))
+            HitObstacle(collision.gameObject);
+    }
+
     public void HitObstacle(GameObject entity)
     {
         // Only the first hit counts, because alive is cleared here.
@@ -321,6 +327,7 @@ public class Coin : MonoBehaviour
             // Zero drag and free rotation let the push and the tumble play out.
             Body.constraints = RigidbodyConstraints.None;
             alive = false;
+            SendDeltaEvent.LogObstacleInfo(entity.name);
 
             Vector3 dir = (entity.transform.position - transform.position).normalized;
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's 3D physics, plain: bodies move by their velocity (with drag), overlapping boxes send enter/exit, rays hit boxes.
+// Stand-in for Unity's 3D physics, plain: bodies move by their velocity (with drag) and stop at what they run into, overlapping boxes send enter/exit, rays hit boxes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -229,6 +229,44 @@ namespace UnityEngine
             string message = (trigger ? "OnTrigger" : "OnCollision") + phase;
             Send(pair.first, message, trigger ? (object)pair.second : new Collision { collider = pair.second });
             Send(pair.second, message, trigger ? (object)pair.first : new Collision { collider = pair.first });
+
+            if (!trigger && phase == "Enter")
+            {
+                Stop(pair.first, pair.second);
+                Stop(pair.second, pair.first);
+            }
+        }
+
+        // A body that runs into a collider with no body of its own loses its velocity into it, as Unity's contact
+        // stops it; after the scripts heard of it, so a push they give into it stops too. The face hit is the axis
+        // of least overlap. Only on entering: bodies are not pushed apart.
+        private static void Stop(Collider moving, Collider other)
+        {
+            if (!IsDynamic(moving) || other.attachedRigidbody != null)
+                return;
+
+            Bounds a = moving.bounds;
+            Bounds b = other.bounds;
+            int axis = 0;
+
+            for (int index = 1; index < 3; index++)
+            {
+                if (Overlap(a, b, index) < Overlap(a, b, axis))
+                    axis = index;
+            }
+
+            Rigidbody body = moving.attachedRigidbody;
+            Vector3 velocity = body.velocity;
+
+            if ((a.center[axis] - b.center[axis]) * velocity[axis] < 0f)
+                velocity[axis] = 0f;
+
+            body.velocity = velocity;
+        }
+
+        private static float Overlap(Bounds a, Bounds b, int axis)
+        {
+            return Math.Min(a.max[axis], b.max[axis]) - Math.Max(a.min[axis], b.min[axis]);
         }
 
         private static bool IsDynamic(Collider collider)
