@@ -1,4 +1,4 @@
-// Stand-in for Unity's 3D and 2D physics, plain: bodies move by their velocity (3D with drag), overlapping boxes send enter/exit (2D ones the 2D messages), rays hit 3D boxes.
+// Stand-in for Unity's 3D and 2D physics, plain: bodies move by their velocity (3D with drag, stopping at a static box they run into), overlapping boxes send enter/exit (2D ones the 2D messages), rays hit 3D boxes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -253,6 +253,44 @@ namespace UnityEngine
             string message = (trigger ? "OnTrigger" : "OnCollision") + phase + pair.first.Kind;
             Send(pair.first, message, trigger ? pair.second : pair.second.Contact);
             Send(pair.second, message, trigger ? pair.first : pair.first.Contact);
+
+            if (!trigger && phase == "Enter" && pair.first is Collider first && pair.second is Collider second)
+            {
+                Stop(first, second);
+                Stop(second, first);
+            }
+        }
+
+        // A body that runs into a collider with no body of its own loses its velocity into it, as Unity's contact
+        // stops it; after the scripts heard of it, so a push they give into it stops too. The face hit is the axis
+        // of least overlap. Only on entering: bodies are not pushed apart.
+        private static void Stop(Collider moving, Collider other)
+        {
+            if (!((IShape)moving).Dynamic || other.attachedRigidbody != null)
+                return;
+
+            Bounds a = moving.bounds;
+            Bounds b = other.bounds;
+            int axis = 0;
+
+            for (int index = 1; index < 3; index++)
+            {
+                if (Overlap(a, b, index) < Overlap(a, b, axis))
+                    axis = index;
+            }
+
+            Rigidbody body = moving.attachedRigidbody;
+            Vector3 velocity = body.velocity;
+
+            if ((a.center[axis] - b.center[axis]) * velocity[axis] < 0f)
+                velocity[axis] = 0f;
+
+            body.velocity = velocity;
+        }
+
+        private static float Overlap(Bounds a, Bounds b, int axis)
+        {
+            return Math.Min(a.max[axis], b.max[axis]) - Math.Max(a.min[axis], b.min[axis]);
         }
 
         // Physics messages reach disabled scripts too, as in Unity.
