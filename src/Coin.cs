@@ -369,6 +369,7 @@ public class Coin : MonoBehaviour
         // called directly.
         CancelInvoke();
         this.Raise(Died);
+        this.Raise(Falling);
     }
 
     public void Fall2()

@@ -24,6 +24,7 @@ public class FailTests
         Assert.False(Play.Logged("Coin::Fall"));
         Engine.Run(0.1f);
         Assert.True(Play.Logged("obstacleName=Block"));
+        Assert.All(LevelCamaraManager.Instance.Targets, rig => Assert.Null(rig.GetComponent<CinemachineVirtualCamera>().LookAt));
         Play.NoExceptions();
     }
 
