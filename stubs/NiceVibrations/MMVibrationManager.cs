@@ -5,13 +5,9 @@ namespace MoreMountains.NiceVibrations
 {
     public enum HapticTypes
     {
-        Selection,
         Success,
-        Warning,
         Failure,
-        LightImpact,
-        MediumImpact,
-        HeavyImpact
+        MediumImpact
     }
 
     public static class MMVibrationManager

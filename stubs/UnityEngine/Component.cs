@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Component and UnityEngine.Behaviour: a part of a GameObject, enabled or not.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -18,25 +16,14 @@ namespace UnityEngine
             set { gameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
-        }
-
         public bool CompareTag(string value)
         {
-            return gameObject.CompareTag(value);
+            return gameObject.tag == value;
         }
 
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
         }
 
         public T[] GetComponents<T>()
@@ -54,9 +41,21 @@ namespace UnityEngine
             return gameObject.GetComponentsInChildren<T>(includeInactive);
         }
 
+        // This object is always searched; its parents only while active, unless asked for.
         public T GetComponentInParent<T>(bool includeInactive = false)
         {
-            return gameObject.GetComponentInParent<T>(includeInactive);
+            for (Transform current = transform; current != null; current = current.parent)
+            {
+                if (current != transform && !includeInactive && !current.gameObject.activeInHierarchy)
+                    continue;
+
+                T found = current.gameObject.GetComponent<T>();
+
+                if (found != null)
+                    return found;
+            }
+
+            return default(T);
         }
     }
 

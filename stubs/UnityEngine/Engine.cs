@@ -114,10 +114,5 @@ namespace UnityEngine
         {
             Runtime.SendToAll("OnApplicationPause", paused);
         }
-
-        public static IEnumerable<GameObject> Roots
-        {
-            get { return Runtime.roots.ToArray(); }
-        }
     }
 }

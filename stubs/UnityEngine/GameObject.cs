@@ -12,13 +12,7 @@ namespace UnityEngine
 
         public string tag = "Untagged";
 
-        public int layer;
-
         public Transform transform { get; private set; }
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name) : this(name, new Type[0])
         {
@@ -64,11 +58,6 @@ namespace UnityEngine
 
             if (wasActive != activeInHierarchy)
                 Runtime.ActivationChanged(this, !wasActive);
-        }
-
-        public bool CompareTag(string value)
-        {
-            return tag == value;
         }
 
         public T AddComponent<T>() where T : Component
@@ -135,17 +124,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component component in components)
-            {
-                if (type.IsInstanceOfType(component) && !component.destroyed)
-                    return component;
-            }
-
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             var result = new List<T>();
@@ -189,24 +167,7 @@ namespace UnityEngine
                 CollectInChildren(child.gameObject, includeInactive, result);
         }
 
-        // This object is always searched; its parents only while active, unless asked for.
-        public T GetComponentInParent<T>(bool includeInactive = false)
-        {
-            for (Transform current = transform; current != null; current = current.parent)
-            {
-                if (current != transform && !includeInactive && !current.gameObject.activeInHierarchy)
-                    continue;
-
-                T found = current.gameObject.GetComponent<T>();
-
-                if (found != null)
-                    return found;
-            }
-
-            return default(T);
-        }
-
-        internal override void OnDestroyed()
+        internal void OnDestroyed()
         {
             foreach (Component component in components)
                 component.destroyed = true;

@@ -11,7 +11,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return Runtime.StartCoroutine(this, routine, null);
+            return Runtime.StartCoroutine(this, routine);
         }
 
         public Coroutine StartCoroutine(string methodName)
@@ -24,22 +24,12 @@ namespace UnityEngine
                 return null;
             }
 
-            return Runtime.StartCoroutine(this, (IEnumerator)method.Invoke(this, null), methodName);
+            return Runtime.StartCoroutine(this, (IEnumerator)method.Invoke(this, null));
         }
 
         public void StopCoroutine(Coroutine routine)
         {
             Runtime.StopCoroutines(this, coroutine => coroutine == routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Runtime.StopCoroutines(this, coroutine => coroutine.root == routine);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            Runtime.StopCoroutines(this, coroutine => coroutine.methodName == methodName);
         }
 
         public void StopAllCoroutines()
@@ -56,11 +46,6 @@ namespace UnityEngine
         {
             Runtime.CancelInvoke(this, null);
         }
-
-        public void CancelInvoke(string methodName)
-        {
-            Runtime.CancelInvoke(this, methodName);
-        }
     }
 
     public class YieldInstruction
@@ -70,8 +55,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
-        internal string methodName;
         internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
         internal object waitingOn;
         internal int yieldFrame;

@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         private static int lastId;
 
-        private readonly int instanceId = ++lastId;
+        internal readonly int instanceId = ++lastId;
 
         private string objectName;
 
@@ -18,11 +18,6 @@ namespace UnityEngine
         {
             get { return objectName; }
             set { objectName = value; }
-        }
-
-        public int GetInstanceID()
-        {
-            return instanceId;
         }
 
         public override string ToString()
@@ -37,7 +32,7 @@ namespace UnityEngine
 
         public override int GetHashCode()
         {
-            return GetInstanceID();
+            return instanceId;
         }
 
         // A destroyed object compares equal to null, as in Unity.
@@ -57,32 +52,17 @@ namespace UnityEngine
             return !(x == y);
         }
 
-        public static implicit operator bool(Object exists)
-        {
-            return exists != null;
-        }
-
         public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Instantiate((Object)original);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent);
-        }
-
-        public static Object Instantiate(Object original)
         {
             return Instantiate(original, null);
         }
 
-        public static Object Instantiate(Object original, Transform parent)
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             if (original == null)
                 throw new ArgumentException("The Object you want to instantiate is null.");
 
-            return SerializedFields.Clone(original, parent);
+            return (T)SerializedFields.Clone(original, parent);
         }
 
         public static void Destroy(Object target, float delay = 0f)
@@ -115,10 +95,6 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return Runtime.FindObjects(typeof(T)).Cast<T>().ToArray();
-        }
-
-        internal virtual void OnDestroyed()
-        {
         }
     }
 }

@@ -5,27 +5,12 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode
-    {
-        Force = 0,
-        Acceleration = 5,
-        Impulse = 1,
-        VelocityChange = 2
-    }
-
     [Flags]
     public enum RigidbodyConstraints
     {
         None = 0,
-        FreezePositionX = 2,
-        FreezePositionY = 4,
-        FreezePositionZ = 8,
         FreezeRotationX = 16,
-        FreezeRotationY = 32,
-        FreezeRotationZ = 64,
-        FreezePosition = 14,
-        FreezeRotation = 112,
-        FreezeAll = 126
+        FreezeRotation = 112
     }
 
     public class Rigidbody : Component
@@ -33,29 +18,15 @@ namespace UnityEngine
         public Vector3 velocity;
         public Vector3 angularVelocity;
         public float drag;
-        public float mass = 1f;
         public bool useGravity = true;
         public bool isKinematic;
         public bool detectCollisions = true;
         public RigidbodyConstraints constraints;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        // A force on a body of mass 1.
+        public void AddForce(Vector3 force)
         {
-            switch (mode)
-            {
-                case ForceMode.Force:
-                    velocity += force / mass * Time.fixedDeltaTime;
-                    break;
-                case ForceMode.Acceleration:
-                    velocity += force * Time.fixedDeltaTime;
-                    break;
-                case ForceMode.Impulse:
-                    velocity += force / mass;
-                    break;
-                default:
-                    velocity += force;
-                    break;
-            }
+            velocity += force * Time.fixedDeltaTime;
         }
     }
 
@@ -95,7 +66,6 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center = Vector3.zero;
         public Vector3 size = Vector3.one;
 
         // Axis-aligned: the box ignores the object's rotation.
@@ -105,7 +75,7 @@ namespace UnityEngine
             {
                 Vector3 scale = transform.lossyScale;
                 Vector3 worldSize = Vector3.Scale(size, new Vector3(Math.Abs(scale.x), Math.Abs(scale.y), Math.Abs(scale.z)));
-                return new Bounds(transform.TransformPoint(center), worldSize);
+                return new Bounds(transform.TransformPoint(Vector3.zero), worldSize);
             }
         }
     }
@@ -123,27 +93,16 @@ namespace UnityEngine
         {
             get { return collider.gameObject; }
         }
-
-        public Transform transform
-        {
-            get { return collider.transform; }
-        }
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
 
         public Transform transform
         {
             get { return collider == null ? null : collider.transform; }
-        }
-
-        public Rigidbody rigidbody
-        {
-            get { return collider == null ? null : collider.attachedRigidbody; }
         }
     }
 
@@ -153,17 +112,17 @@ namespace UnityEngine
 
         private static HashSet<(IShape, IShape)> touching = new HashSet<(IShape, IShape)>();
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
-            return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance);
+            return Raycast(ray.origin, ray.direction, out hitInfo);
         }
 
         // The nearest box the ray enters; a box that holds the origin is not hit.
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
         {
             var ray = new Ray(origin, direction);
             hitInfo = new RaycastHit();
-            float nearest = maxDistance;
+            float nearest = float.PositiveInfinity;
 
             foreach (Collider collider in Active())
             {
@@ -173,7 +132,7 @@ namespace UnityEngine
                     continue;
 
                 nearest = distance;
-                hitInfo = new RaycastHit { collider = collider, distance = distance, point = ray.GetPoint(distance) };
+                hitInfo = new RaycastHit { collider = collider, point = ray.GetPoint(distance) };
             }
 
             return hitInfo.collider != null;
@@ -202,12 +161,9 @@ namespace UnityEngine
             }
 
             foreach (Rigidbody2D body in Runtime.Live<Rigidbody2D>())
-            {
-                if (!body.isKinematic)
-                    body.transform.position += (Vector3)body.velocity * deltaTime;
-            }
+                body.transform.position += (Vector3)body.velocity * deltaTime;
 
-            List<IShape> active = Active().Concat<IShape>(Runtime.Live<Collider2D>().Where(collider => collider.enabled)).ToList();
+            List<IShape> active = Active().Concat<IShape>(Runtime.Live<Collider2D>()).ToList();
             var now = new HashSet<(IShape, IShape)>();
 
             foreach (IShape moving in active.Where(collider => collider.Body != null))
@@ -217,7 +173,7 @@ namespace UnityEngine
                     if (other == moving || other.Body == moving.Body || other.Kind != moving.Kind)
                         continue;
 
-                    var pair = ((Component)moving).GetInstanceID() < ((Component)other).GetInstanceID() ? (moving, other) : (other, moving);
+                    var pair = ((Component)moving).instanceId < ((Component)other).instanceId ? (moving, other) : (other, moving);
 
                     if (!now.Contains(pair) && moving.Box.Intersects(other.Box))
                         now.Add(pair);
@@ -322,13 +278,11 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public bool isKinematic;
     }
 
     // Boxes in the xy plane: z plays no part.
     public class Collider2D : Component, IShape
     {
-        public bool enabled = true;
         public bool isTrigger;
 
         private Rigidbody2D Attached
@@ -342,7 +296,7 @@ namespace UnityEngine
         }
 
         Component IShape.Body => Attached;
-        bool IShape.Dynamic => Attached != null && !Attached.isKinematic;
+        bool IShape.Dynamic => Attached != null;
         bool IShape.IsTrigger => isTrigger;
         string IShape.Kind => "2D";
         object IShape.Contact => new Collision2D { collider = this };
@@ -359,11 +313,9 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
-
         internal override Vector2 Size
         {
-            get { return size; }
+            get { return Vector2.one; }
         }
     }
 

@@ -12,18 +12,9 @@ namespace UnityEngine
             return values.ContainsKey(key);
         }
 
-        public static void DeleteKey(string key)
-        {
-            values.Remove(key);
-        }
-
         public static void DeleteAll()
         {
             values.Clear();
-        }
-
-        public static void Save()
-        {
         }
 
         public static int GetInt(string key, int defaultValue = 0)
@@ -36,9 +27,9 @@ namespace UnityEngine
             values[key] = value;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
+        public static float GetFloat(string key)
         {
-            return values.TryGetValue(key, out object value) && value is float stored ? stored : defaultValue;
+            return values.TryGetValue(key, out object value) && value is float stored ? stored : 0f;
         }
 
         public static void SetFloat(string key, float value)

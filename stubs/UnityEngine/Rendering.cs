@@ -11,7 +11,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public Color backgroundColor = Color.black;
-        public float fieldOfView = 60f;
     }
 
     public class Shader : Object
@@ -65,25 +64,18 @@ namespace UnityEngine
         }
     }
 
+    // Every mesh is a unit cube.
     public class Mesh : Object
     {
-        public Bounds bounds = new Bounds(Vector3.zero, Vector3.one);
     }
 
     public class MeshFilter : Component
     {
-        public Mesh sharedMesh;
-
-        public Mesh mesh
-        {
-            get { return sharedMesh; }
-            set { sharedMesh = value; }
-        }
+        public Mesh mesh;
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material sharedMaterial;
 
         private bool instanced;
@@ -126,16 +118,13 @@ namespace UnityEngine
             get
             {
                 MeshFilter filter = GetComponent<MeshFilter>();
-                return filter == null || filter.sharedMesh == null ? Vector3.zero : filter.sharedMesh.bounds.size;
+                return filter == null || filter.mesh == null ? Vector3.zero : Vector3.one;
             }
         }
     }
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
-        public Color color = Color.white;
-
         protected override Vector3 LocalSize
         {
             get { return Vector3.one; }
@@ -152,7 +141,6 @@ namespace UnityEngine
 
     public class CanvasGroup : Component
     {
-        public float alpha = 1f;
         public bool interactable = true;
         public bool blocksRaycasts = true;
     }

@@ -227,7 +227,7 @@ namespace UnityEngine
         // Coroutines
         //+
 
-        public static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        public static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (!owner.gameObject.activeInHierarchy)
             {
@@ -235,7 +235,7 @@ namespace UnityEngine
                 return null;
             }
 
-            var coroutine = new Coroutine { owner = owner, root = routine, methodName = methodName };
+            var coroutine = new Coroutine { owner = owner };
             coroutine.stack.Push(routine);
             coroutines.Add(coroutine);
             Step(coroutine);

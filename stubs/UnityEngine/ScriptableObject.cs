@@ -7,12 +7,7 @@ namespace UnityEngine
     {
         public static T CreateInstance<T>() where T : ScriptableObject
         {
-            return (T)CreateInstance(typeof(T));
-        }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            var created = (ScriptableObject)Activator.CreateInstance(type, true);
+            var created = (T)Activator.CreateInstance(typeof(T), true);
             created.name = string.Empty;
             SerializedFields.FillDefaults(created);
             created.Wake();

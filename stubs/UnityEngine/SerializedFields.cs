@@ -171,7 +171,6 @@ namespace UnityEngine
         {
             var clone = new GameObject(original.name, original.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]);
             clone.tag = original.tag;
-            clone.layer = original.layer;
             map[original] = clone;
 
             Transform from = original.transform;

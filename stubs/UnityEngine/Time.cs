@@ -32,19 +32,9 @@ namespace UnityEngine
             get { return frameDelta; }
         }
 
-        public static float unscaledTime
-        {
-            get { return (float)unscaledClock; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return (float)unscaledClock; }
-        }
-
-        public static int frameCount
-        {
-            get { return Runtime.frameCount; }
         }
 
         internal static void BeginFrame(float unscaled)

@@ -1,16 +1,9 @@
 // Stand-in for UnityEngine.Transform and RectTransform: hierarchy, local and world position, rotation and scale.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World,
-        Self
-    }
-
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         private Transform parentValue;
         internal readonly List<Transform> children = new List<Transform>();
@@ -39,26 +32,6 @@ namespace UnityEngine
         {
             get { return parentValue; }
             set { SetParent(value, true); }
-        }
-
-        public Transform root
-        {
-            get { return parentValue == null ? this : parentValue.root; }
-        }
-
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToArray().GetEnumerator();
         }
 
         public void SetParent(Transform newParent)
@@ -163,11 +136,6 @@ namespace UnityEngine
             get { return rotation * Vector3.right; }
         }
 
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
         public Vector3 TransformPoint(Vector3 point)
         {
             return position + rotation * Vector3.Scale(lossyScale, point);
@@ -182,17 +150,7 @@ namespace UnityEngine
 
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-        }
-
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-        {
-            Quaternion turn = Quaternion.Euler(eulers);
-
-            if (relativeTo == Space.Self)
-                localRotation = localRotation * turn;
-            else
-                rotation = turn * rotation;
+            localRotation = localRotation * Quaternion.Euler(xAngle, yAngle, zAngle);
         }
 
         private static float Divide(float value, float by)

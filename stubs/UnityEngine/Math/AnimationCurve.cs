@@ -13,47 +13,18 @@ namespace UnityEngine
         {
         }
 
+        // The keys are sorted by time (stable).
         public AnimationCurve(params Keyframe[] keys)
         {
-            this.keys = keys;
-        }
-
-        // A copy of the keys, sorted by time. Setting replaces all keys (sorted by time, stable).
-        public Keyframe[] keys
-        {
-            get => m_Keys.ToArray();
-            set
+            foreach (Keyframe key in keys)
             {
-                m_Keys = new List<Keyframe>();
-                if (value == null)
-                {
-                    return;
-                }
-                foreach (Keyframe key in value)
-                {
-                    Insert(key);
-                }
+                Insert(key);
             }
         }
 
         public int length => m_Keys.Count;
 
         public Keyframe this[int index] => m_Keys[index];
-
-        // Returns the index of the added key, or -1 when a key already exists at that time.
-        public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-
-        public int AddKey(Keyframe key)
-        {
-            foreach (Keyframe existing in m_Keys)
-            {
-                if (existing.time == key.time)
-                {
-                    return -1;
-                }
-            }
-            return Insert(key);
-        }
 
         // Linear interpolation between neighbouring keys; outside the key range the first/last
         // key's value is held (ClampForever); 0 when the curve has no keys.
@@ -86,35 +57,18 @@ namespace UnityEngine
             return m_Keys[count - 1].value;
         }
 
-        // Straight line between two keys, with tangents set to its slope.
+        // Straight line between two keys.
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             if (timeStart == timeEnd)
             {
                 return new AnimationCurve(new Keyframe(timeStart, valueStart));
             }
-            float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
+            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
         }
 
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
-        {
-            return Linear(timeStart, value, timeEnd, value);
-        }
-
-        // Keys with flat tangents as in Unity; this stand-in evaluates them linearly, so the
-        // ease in/out shape is not reproduced (the curve is a straight line between the two keys).
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            if (timeStart == timeEnd)
-            {
-                return new AnimationCurve(new Keyframe(timeStart, valueStart));
-            }
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
-        }
-
-        // Inserts after any keys with a time <= key.time and returns the index.
-        private int Insert(Keyframe key)
+        // Inserts after any keys with a time <= key.time.
+        private void Insert(Keyframe key)
         {
             int index = m_Keys.Count;
             while (index > 0 && m_Keys[index - 1].time > key.time)
@@ -122,7 +76,6 @@ namespace UnityEngine
                 index--;
             }
             m_Keys.Insert(index, key);
-            return index;
         }
     }
 }

@@ -15,41 +15,10 @@ namespace UnityEngine
             m_Extents = size * 0.5f;
         }
 
-        public Vector3 center
-        {
-            get => m_Center;
-            set => m_Center = value;
-        }
-
-        public Vector3 size
-        {
-            get => m_Extents * 2f;
-            set => m_Extents = value * 0.5f;
-        }
-
-        public Vector3 extents
-        {
-            get => m_Extents;
-            set => m_Extents = value;
-        }
-
-        public Vector3 min
-        {
-            get => m_Center - m_Extents;
-            set => SetMinMax(value, max);
-        }
-
-        public Vector3 max
-        {
-            get => m_Center + m_Extents;
-            set => SetMinMax(min, value);
-        }
-
-        public void SetMinMax(Vector3 min, Vector3 max)
-        {
-            m_Extents = (max - min) * 0.5f;
-            m_Center = min + m_Extents;
-        }
+        public Vector3 center => m_Center;
+        public Vector3 extents => m_Extents;
+        public Vector3 min => m_Center - m_Extents;
+        public Vector3 max => m_Center + m_Extents;
 
         // Points on the surface count as inside.
         public bool Contains(Vector3 point)
@@ -71,22 +40,6 @@ namespace UnityEngine
             return aMin.x <= bMax.x && aMax.x >= bMin.x
                 && aMin.y <= bMax.y && aMax.y >= bMin.y
                 && aMin.z <= bMax.z && aMax.z >= bMin.z;
-        }
-
-        public void Encapsulate(Vector3 point)
-        {
-            SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
-        }
-
-        public void Encapsulate(Bounds bounds)
-        {
-            Encapsulate(bounds.center - bounds.extents);
-            Encapsulate(bounds.center + bounds.extents);
-        }
-
-        public bool IntersectRay(Ray ray)
-        {
-            return IntersectRay(ray, out float distance);
         }
 
         // Slab test. distance is measured along the (normalized) ray direction to the entry point;
@@ -129,17 +82,6 @@ namespace UnityEngine
             }
             distance = float.IsNegativeInfinity(tMin) ? 0f : tMin;
             return true;
-        }
-
-        // The point on or inside the box closest to point (point itself when inside).
-        public Vector3 ClosestPoint(Vector3 point)
-        {
-            return Vector3.Max(min, Vector3.Min(max, point));
-        }
-
-        public override string ToString()
-        {
-            return "Center: " + m_Center.ToString() + ", Extents: " + m_Extents.ToString();
         }
     }
 }

@@ -47,10 +47,6 @@ namespace UnityEngine
                 }
                 return new Vector3(WrapDegrees(ex * Mathf.Rad2Deg), WrapDegrees(ey * Mathf.Rad2Deg), WrapDegrees(ez * Mathf.Rad2Deg));
             }
-            set
-            {
-                this = Euler(value);
-            }
         }
 
         public Quaternion normalized
@@ -104,10 +100,6 @@ namespace UnityEngine
             return v + t * q.w + Vector3.Cross(u, t);
         }
 
-        // Equal when the dot product is close to 1 (so q and -q compare unequal, as in Unity).
-        public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 1f - 1e-6f;
-        public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
-
         public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
         public static Quaternion Inverse(Quaternion q)
@@ -118,70 +110,6 @@ namespace UnityEngine
                 return identity;
             }
             return new Quaternion(-q.x / sqr, -q.y / sqr, -q.z / sqr, q.w / sqr);
-        }
-
-        // Angle in degrees (0..180) between two rotations.
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float dot = MathF.Min(MathF.Abs(Dot(a, b)), 1f);
-            return dot > 1f - 1e-6f ? 0f : MathF.Acos(dot) * 2f * Mathf.Rad2Deg;
-        }
-
-        public static Quaternion AngleAxis(float angle, Vector3 axis)
-        {
-            Vector3 n = axis.normalized;
-            if (n.sqrMagnitude == 0f)
-            {
-                return identity;
-            }
-            float half = angle * Mathf.Deg2Rad * 0.5f;
-            float s = MathF.Sin(half);
-            return new Quaternion(n.x * s, n.y * s, n.z * s, MathF.Cos(half));
-        }
-
-        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
-
-        // Z axis along forward, Y axis as close to upwards as possible; identity for a zero forward.
-        // When upwards is parallel to forward, the shortest rotation from Vector3.forward is used.
-        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
-        {
-            Vector3 f = forward.normalized;
-            if (f.sqrMagnitude == 0f)
-            {
-                return identity;
-            }
-            Vector3 r = Vector3.Cross(upwards, f).normalized;
-            if (r.sqrMagnitude == 0f)
-            {
-                if (f.z < -0.99999f)
-                {
-                    return new Quaternion(0f, 1f, 0f, 0f);
-                }
-                return AngleAxis(Vector3.Angle(Vector3.forward, f), Vector3.Cross(Vector3.forward, f));
-            }
-            Vector3 u = Vector3.Cross(f, r);
-            // Rotation matrix with columns r, u, f converted to a quaternion.
-            float m00 = r.x, m01 = u.x, m02 = f.x;
-            float m10 = r.y, m11 = u.y, m12 = f.y;
-            float m20 = r.z, m21 = u.z, m22 = f.z;
-            float trace = m00 + m11 + m22;
-            if (trace > 0f)
-            {
-                float s = MathF.Sqrt(trace + 1f) * 2f;
-                return new Quaternion((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, 0.25f * s);
-            }
-            if (m00 > m11 && m00 > m22)
-            {
-                float s = MathF.Sqrt(1f + m00 - m11 - m22) * 2f;
-                return new Quaternion(0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s);
-            }
-            if (m11 > m22)
-            {
-                float s = MathF.Sqrt(1f + m11 - m00 - m22) * 2f;
-                return new Quaternion((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s);
-            }
-            float s2 = MathF.Sqrt(1f + m22 - m00 - m11) * 2f;
-            return new Quaternion((m02 + m20) / s2, (m12 + m21) / s2, 0.25f * s2, (m10 - m01) / s2);
         }
 
         // Normalized linear interpolation along the shorter path, t clamped to [0, 1].
@@ -195,29 +123,6 @@ namespace UnityEngine
                 a.z + (sign * b.z - a.z) * t,
                 a.w + (sign * b.w - a.w) * t);
             return q.normalized;
-        }
-
-        // Spherical interpolation along the shorter path, t clamped to [0, 1].
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            a = a.normalized;
-            b = b.normalized;
-            float dot = Dot(a, b);
-            if (dot < 0f)
-            {
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-                dot = -dot;
-            }
-            if (dot > 0.9995f)
-            {
-                return Lerp(a, b, t);
-            }
-            float theta = MathF.Acos(dot);
-            float sinTheta = MathF.Sin(theta);
-            float wa = MathF.Sin((1f - t) * theta) / sinTheta;
-            float wb = MathF.Sin(t * theta) / sinTheta;
-            return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
         }
 
         private static float WrapDegrees(float degrees)

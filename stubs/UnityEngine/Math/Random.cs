@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Random (deterministic xorshift128 generator, Unity's documented behaviour).
-using System;
-
 namespace UnityEngine
 {
     public static class Random
@@ -56,46 +54,6 @@ namespace UnityEngine
                 return (int)(minInclusive + (long)(NextUInt() % (uint)((long)maxExclusive - minInclusive)));
             }
             return (int)(minInclusive - (long)(NextUInt() % (uint)((long)minInclusive - maxExclusive)));
-        }
-
-        // Uniformly distributed point on the surface of a sphere of radius 1.
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                float z = Range(-1f, 1f);
-                float angle = Range(0f, 2f * MathF.PI);
-                float r = MathF.Sqrt(MathF.Max(0f, 1f - z * z));
-                return new Vector3(r * MathF.Cos(angle), r * MathF.Sin(angle), z);
-            }
-        }
-
-        // Uniformly distributed point inside (or on) a sphere of radius 1.
-        public static Vector3 insideUnitSphere => onUnitSphere * MathF.Cbrt(value);
-
-        // Uniformly distributed point inside (or on) a circle of radius 1.
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float angle = Range(0f, 2f * MathF.PI);
-                float r = MathF.Sqrt(value);
-                return new Vector2(r * MathF.Cos(angle), r * MathF.Sin(angle));
-            }
-        }
-
-        // Uniformly distributed random rotation.
-        public static Quaternion rotation
-        {
-            get
-            {
-                float u1 = value;
-                float u2 = Range(0f, 2f * MathF.PI);
-                float u3 = Range(0f, 2f * MathF.PI);
-                float a = MathF.Sqrt(1f - u1);
-                float b = MathF.Sqrt(u1);
-                return new Quaternion(a * MathF.Sin(u2), a * MathF.Cos(u2), b * MathF.Sin(u3), b * MathF.Cos(u3));
-            }
         }
     }
 }

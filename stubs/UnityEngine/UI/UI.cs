@@ -39,13 +39,10 @@ namespace UnityEngine.UI
     {
         private float sliderValue;
 
-        public float minValue;
-        public float maxValue = 1f;
-
         public float value
         {
             get { return sliderValue; }
-            set { sliderValue = Mathf.Clamp(value, minValue, maxValue); }
+            set { sliderValue = Mathf.Clamp01(value); }
         }
     }
 }
