@@ -5,6 +5,7 @@ using CoinRush.Data;
 using HyperCasual.Data;
 using UnityEngine;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -24,11 +25,44 @@ public class CurrencyTests
         Engine.Run(12f);
 
         Assert.True(screens.LevelCompletedMenu.activeSelf);
-        Assert.Equal("120", screens.LevelCompletedMenu.GetComponent<ShowCurrentCurrency>().Display.text);
-        Assert.Equal("120", counter.text);
+        // 120, plus the three tail coins and the coin that landed.
+        Assert.Equal("124", screens.LevelCompletedMenu.GetComponent<ShowCurrentCurrency>().Display.text);
+        Assert.Equal("124", counter.text);
         Assert.True(scene.Tap("AddCurrency"));
-        Assert.Equal("220", counter.text);
-        Assert.Equal(220, GamePrefs.Currency.Get());
+        Assert.Equal("224", counter.text);
+        Assert.Equal(224, GamePrefs.Currency.Get());
+        Play.NoExceptions();
+    }
+
+    [Fact]
+    public void TheCoinsThatLandAtEachLevelEndAreEarned()
+    {
+        SceneBuilder scene = Play.Start();
+        LevelInterfaceManager screens = LevelInterfaceManager.Instance;
+        Text counter = screens.LevelHud.GetComponentInChildren<CoinsCounter>(true).coinAmmount;
+        PlayerTailManager tail = Object.FindObjectsOfType<PlayerTailManager>()[0];
+        scene.Tap("Play");
+        Engine.Run(12f);
+
+        Assert.Equal(3, tail.GetCurrentTailCount());
+        Assert.Equal("24", screens.LevelCompletedMenu.GetComponent<ShowCurrentCurrency>().Display.text);
+        Assert.Equal("24", counter.text);
+
+        // Level 2: a little to the left of the blocks, then straight on to the end.
+        scene.Tap("Next");
+        Engine.Run(6f);
+        Engine.FingerDown(540f, 400f);
+        Engine.Frame();
+        Engine.FingerMove(505f, 400f);
+        Engine.Run(0.4f);
+        Engine.FingerMove(540f, 400f);
+        Engine.Run(0.5f);
+        Engine.FingerUp();
+        Engine.Run(16f);
+
+        Assert.True(screens.LevelCompletedMenu.activeSelf);
+        Assert.Equal(24 + tail.GetCurrentTailCount() + 1, GamePrefs.Currency.Get());
+        Assert.Equal(GamePrefs.Currency.Get().ToString(), counter.text);
         Play.NoExceptions();
     }
 

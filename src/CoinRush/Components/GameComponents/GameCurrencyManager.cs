@@ -59,6 +59,7 @@ namespace CoinRush.Components.GameComponents
         {
             this.LogInitialize();
             CurrentAmount = Data.GamePrefs.Currency.Get();
+            PlayerTailManager.CoinsLanded += Add;
         }
 
 
@@ -88,6 +89,11 @@ namespace CoinRush.Components.GameComponents
         {
             this.LogAwake();
             Instance = this;
+        }
+
+        private void OnDestroy()
+        {
+            PlayerTailManager.CoinsLanded -= Add;
         }
     }
 }
