@@ -119,11 +119,21 @@ public class FailTests
         Assert.Equal(new Vector3(0f, 0.5f, 2f), scene.Coin.transform.position);
         Assert.Equal(0, GamePrefs.GetCurrentLevel());
 
-        SteerRight(scene);
+        // Level 1 finished, Next, level 2 falls off: the skip starts level 3 afresh behind its start menu.
+        scene.Tap("Play");
+        Engine.Run(12f);
+        scene.Tap("Next");
+        Engine.Run(6f);
+        Engine.FingerDown(540f, 400f);
+        Engine.Frame();
+        Engine.FingerMove(700f, 400f);
         Engine.Run(3f);
         Assert.True(scene.Tap("SkipLevel"));
-        Assert.Equal(1, GamePrefs.GetCurrentLevel());
-        Assert.Contains("level: 2", scene.Show());
+        Engine.Run(1f);
+        Assert.Equal(2, GamePrefs.GetCurrentLevel());
+        Assert.Contains("screen StartRunMenu", scene.Show());
+        Assert.Contains("level: 3", scene.Show());
+        Assert.Equal(new Vector3(0f, 0.5f, 2f), scene.Coin.transform.position);
         Play.NoExceptions();
     }
 

@@ -655,6 +655,8 @@ namespace CoinRush.Components
             SetLastActiveSegment("StartSegment");
             segmentIndex = 0;
             CameraController.Instance.EndShakeCamera();
+            GetComponent<LevelLayoutManager>().HandleRunFailed();
+            ConsecutiveRuns = 0;
             InitializeNewRun();
         }
 
