@@ -369,7 +369,6 @@ public class Coin : MonoBehaviour
         // called directly.
         CancelInvoke();
         this.Raise(Died);
-        this.Raise(Falling);
     }
 
     public void Fall2()

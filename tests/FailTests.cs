@@ -24,7 +24,7 @@ public class FailTests
         Assert.False(Play.Logged("Coin::Fall"));
         Engine.Run(0.1f);
         Assert.True(Play.Logged("obstacleName=Block"));
-        Assert.All(LevelCamaraManager.Instance.Targets, rig => Assert.Null(rig.GetComponent<CinemachineVirtualCamera>().LookAt));
+        Assert.All(LevelCamaraManager.Instance.Targets, rig => Assert.Equal(scene.Coin.FollowTarget, rig.GetComponent<CinemachineVirtualCamera>().LookAt));
         Play.NoExceptions();
     }
 
@@ -49,7 +49,7 @@ public class FailTests
     }
 
     [Fact]
-    public void AFailedRunReportsWhereItFailedThenOffersARevivePastThirtyPercentAndBackTimesItOut()
+    public void AFailedRunReportsWhereItFailedThenOffersARevivePastThirtyPercentAndBackRetriesTheLevel()
     {
         SceneBuilder scene = StartAtLevelTwo();
         RollIntoTheCenterBlock(scene);
@@ -60,10 +60,15 @@ public class FailTests
         Engine.Run(0.3f);
         Assert.True(LevelInterfaceManager.Instance.LevelReviveHud.activeSelf);
 
+        // Back times the revive out, which fails the run (55% on the failed menu), and retries the level at once.
         Engine.PressKey(KeyCode.Escape);
-        Engine.Frame();
+        Engine.Run(1f);
 
-        Assert.Contains("screen LevelFailedMenu: 55% | Retry | SkipLevel", scene.Show());
+        GameObject percentage = LevelInterfaceManager.Instance.LevelFailedMenu.GetComponent<PercentageCompletedDisplay>().Display;
+        Assert.Equal("55%", percentage.GetComponent<TMPro.TextMeshProUGUI>().text);
+        Assert.True(Play.Logged("RunManager::Retrying Last Run"));
+        Assert.Contains("screen StartRunMenu", scene.Show());
+        Assert.Contains("level: 2", scene.Show());
         Assert.False(LevelInterfaceManager.Instance.LevelReviveHud.activeSelf);
         Play.NoExceptions();
     }

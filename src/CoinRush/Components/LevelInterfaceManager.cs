@@ -327,7 +327,6 @@ namespace CoinRush.Components
                 if (LevelReviveHud.activeSelf)
                 {
                     LevelReviveHud.GetComponent<ReviveScreen>().BackClicked();
-                    return;
                 }
                 
                 // Skipped while settings or skins cover the completed menu, so back there only
