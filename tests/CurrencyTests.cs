@@ -48,12 +48,12 @@ public class CurrencyTests
         Assert.Equal("24", screens.LevelCompletedMenu.GetComponent<ShowCurrentCurrency>().Display.text);
         Assert.Equal("24", counter.text);
 
-        // Level 2: a little to the left of the blocks, then straight on to the end.
+        // Level 2: back to the middle, between the blocks, then straight on to the end.
         scene.Tap("Next");
         Engine.Run(6f);
         Engine.FingerDown(540f, 400f);
         Engine.Frame();
-        Engine.FingerMove(505f, 400f);
+        Engine.FingerMove(455f, 400f);
         Engine.Run(0.4f);
         Engine.FingerMove(540f, 400f);
         Engine.Run(0.5f);
@@ -61,6 +61,7 @@ public class CurrencyTests
         Engine.Run(16f);
 
         Assert.True(screens.LevelCompletedMenu.activeSelf);
+        Assert.False(Play.Logged("missionFailed"));
         Assert.Equal(24 + tail.GetCurrentTailCount() + 1, GamePrefs.Currency.Get());
         Assert.Equal(GamePrefs.Currency.Get().ToString(), counter.text);
         Play.NoExceptions();

@@ -23,6 +23,9 @@ namespace UnityEngine
         public bool detectCollisions = true;
         public RigidbodyConstraints constraints;
 
+        // How far the last fixed step moved it.
+        internal Vector3 moved;
+
         // A force on a body of mass 1.
         public void AddForce(Vector3 force)
         {
@@ -157,7 +160,8 @@ namespace UnityEngine
 
                 // Linear drag, as Unity damps it, before the body moves.
                 body.velocity *= 1f / (1f + deltaTime * body.drag);
-                body.transform.position += body.velocity * deltaTime;
+                body.moved = body.velocity * deltaTime;
+                body.transform.position += body.moved;
             }
 
             foreach (Rigidbody2D body in Runtime.Live<Rigidbody2D>())
@@ -218,24 +222,37 @@ namespace UnityEngine
         }
 
         // A body that runs into a collider with no body of its own loses its velocity into it, as Unity's contact
-        // stops it; after the scripts heard of it, so a push they give into it stops too. The face hit is the axis
-        // of least overlap. Only on entering: bodies are not pushed apart.
+        // stops it; after the scripts heard of it, so a push they give into it stops too. The face hit is the one
+        // it came in through: of the axes on which it did not overlap the box before this step, the one crossed
+        // last (a face it only touches counts as crossed now). Only on entering: bodies are not pushed apart.
         private static void Stop(Collider moving, Collider other)
         {
             if (!((IShape)moving).Dynamic || other.attachedRigidbody != null)
                 return;
 
+            Rigidbody body = moving.attachedRigidbody;
             Bounds a = moving.bounds;
             Bounds b = other.bounds;
-            int axis = 0;
+            var before = new Bounds(a.center - body.moved, a.extents * 2f);
+            int axis = -1;
+            float latest = float.PositiveInfinity;
 
-            for (int index = 1; index < 3; index++)
+            for (int index = 0; index < 3; index++)
             {
-                if (Overlap(a, b, index) < Overlap(a, b, axis))
+                float overlap = Overlap(a, b, index);
+                // How much of the step it has been over this face.
+                float since = overlap <= 0f ? 0f : overlap / Math.Abs(body.moved[index]);
+
+                if (Overlap(before, b, index) <= 0f && since < latest)
+                {
                     axis = index;
+                    latest = since;
+                }
             }
 
-            Rigidbody body = moving.attachedRigidbody;
+            if (axis < 0)
+                return;
+
             Vector3 velocity = body.velocity;
 
             if ((a.center[axis] - b.center[axis]) * velocity[axis] < 0f)
