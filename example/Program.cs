@@ -1,17 +1,24 @@
 using System;
 using System.Globalization;
+using CoinRush.Components;
+using CoinRush.Components.ABTest;
 using UnityEngine;
 
 /// <summary>
-/// The start: builds the scene, then plays it from one command a line on standard input.
+/// The start: builds the scene on an Android phone that can vibrate, hands in the split-test group given as the
+/// argument as the PSDK would, then plays it from one command a line on standard input.
 /// </summary>
 public static class Program
 {
-    private const string Usage = "commands: tap <button> | touch <x> <y> | drag <x> <y> | release | key <KeyCode> | wait <seconds> | show";
+    private const string Usage = "commands: tap <button> | touch <x> <y> | drag <x> <y> | release | key <KeyCode> | wait <seconds> | show | offline";
 
-    public static void Main()
+    public static void Main(string[] args)
     {
-        SceneBuilder scene = SceneBuilder.Build();
+        SceneBuilder scene = SceneBuilder.Build(30);
+
+        if (args.Length > 0)
+            LevelOptimizationConfig.Instance.HandleResponse(args[0]);
+
         Engine.Run(0.1f);
         Console.WriteLine(Usage);
 
@@ -66,6 +73,10 @@ public static class Program
                 break;
             case "show":
                 Console.WriteLine(scene.Show());
+                break;
+            case "offline":
+                LevelInterfaceManager.Instance.ShowNoInternetConnectionMessage();
+                Engine.Frame();
                 break;
             default:
                 Console.WriteLine(Usage);

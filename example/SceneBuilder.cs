@@ -33,14 +33,17 @@ public class SceneBuilder
     public GameObject Prefabs;
 
     private readonly List<GameObject> roots = new List<GameObject>();
+    private GameObject noInternetPanel;
     private readonly Mesh mesh = new Mesh { name = "Placeholder" };
 
     /// <summary>
-    /// Starts the engine afresh, builds the scene and wakes it, as loading the scene would.
+    /// Starts the engine afresh, on an Android device of that API level, builds the scene and wakes it, as
+    /// loading the scene would.
     /// </summary>
-    public static SceneBuilder Build()
+    public static SceneBuilder Build(int androidSdkLevel = 0)
     {
         Engine.Reset();
+        Engine.SetPlatform(RuntimePlatform.Android, androidSdkLevel);
         var scene = new SceneBuilder();
         scene.Create();
 
@@ -86,7 +89,7 @@ public class SceneBuilder
         {
             screens.StartRunMenu, screens.LevelHud, screens.TutorialHud, screens.LevelReviveHud, screens.LevelFailedMenu,
             screens.LevelCompletedMenu, screens.RateUsHud, screens.PauseHud, screens.SettingsMenu, screens.QuitHud,
-            screens.SkinsScreen, screens.SkinConditionScreen, screens.PurchaseSkinScreen
+            screens.SkinsScreen, screens.SkinConditionScreen, screens.PurchaseSkinScreen, noInternetPanel
         };
 
         foreach (GameObject screen in all.Where(screen => screen.activeInHierarchy))
@@ -95,6 +98,10 @@ public class SceneBuilder
         GameObject debugView = Run.GetComponent<LevelDebugManager>().DebugView;
         if (debugView.activeInHierarchy)
             lines.Add("debug view: " + string.Join(" | ", Texts(debugView)).Replace("\n", " "));
+
+        GameObject debugMenu = Run.GetComponent<LevelDebugManager>().DebugMenu;
+        if (debugMenu.activeInHierarchy)
+            lines.Add("debug menu: " + string.Join(" | ", Texts(debugMenu)));
 
         lines.Add(string.Format("coin: {0} {1}", Coin.transform.position, Coin.alive ? "rolling" : "stopped"));
         lines.Add(string.Format("level: {0}  coins: {1}", Run.GetComponent<LevelFunnelManager>().CurrentLevel + 1, GameCurrencyManager.Instance.CurrentAmount));
@@ -134,7 +141,8 @@ public class SceneBuilder
         Root("bootstrap").AddComponent<AppsFlyerDemoScript>();
 
         GameObject noInternet = Root("NoInternet");
-        noInternet.AddComponent<NoInternetHUD>().Panel = Child(noInternet, "Panel");
+        noInternetPanel = Child(noInternet, "NoInternetPanel");
+        noInternet.AddComponent<NoInternetHUD>().Panel = noInternetPanel;
 
         Coin = CreateCoin();
         GameObject tail = Root("Tail");
@@ -156,15 +164,12 @@ public class SceneBuilder
         optimization.LevelsListOptimized = LevelListB;
     }
 
-    // A scene object, woken with the rest once the scene is built; an inactive one stays asleep.
-    private GameObject Root(string name, bool active = true)
+    // A scene object, woken with the rest once the scene is built.
+    private GameObject Root(string name)
     {
         var root = new GameObject(name);
         root.SetActive(false);
-
-        if (active)
-            roots.Add(root);
-
+        roots.Add(root);
         return root;
     }
 
@@ -497,7 +502,7 @@ public class SceneBuilder
         }
 
         cameras.playerFollowCam = VirtualCamera(Root("Follow Camera"), Coin.FollowTarget);
-        cameras.tunnelCam = VirtualCamera(Root("Tunnel Camera", false), null);
+        cameras.tunnelCam = VirtualCamera(Root("Tunnel Camera"), null);
         GameObject holder = Root("Enter Tunnel Holder");
         cameras.enterTunnelCamHolder = holder.transform;
         cameras.enterTunnelCam = VirtualCamera(Child(holder, "Enter Tunnel Camera"), null);
@@ -669,6 +674,7 @@ public class SceneBuilder
             toggle.offGraphic = Child(toggle.gameObject, "Off");
         }
 
+        MakeButton(menu, "RateUs", Run, "ShowRateUs", true);
         MakeButton(menu, "Privacy").gameObject.AddComponent<OnClickOpenURL>().Address = "https://example.com/privacy";
         CloseButton(menu);
         return menu;
