@@ -158,6 +158,15 @@ public class SceneBuilder
         CreateDebug(game.AddComponent<LevelDebugManager>());
         game.AddComponent<SpawnAreaController>();
 
+        // A background element, jittered at each game start.
+        GameObject hill = Child(game, "Hill", 15f, 0f, 60f);
+        hill.AddComponent<MeshFilter>().mesh = mesh;
+        hill.AddComponent<MeshRenderer>().sharedMaterial = Paint("Hill");
+        var jitter = hill.AddComponent<RandomizeTransformData>();
+        jitter.PositionRange = new Vector3(3f, 0f, 10f);
+        jitter.RotationRange = new Vector3(0f, 180f, 0f);
+        jitter.ScaleRange = new Vector3(0.5f, 0.5f, 0.5f);
+
         GameObject config = Root("LevelOptimization");
         var optimization = config.AddComponent<LevelOptimizationConfig>();
         optimization.LevelsListDefault = LevelList;
@@ -351,8 +360,9 @@ public class SceneBuilder
         }
 
         var tutorial = Package("Tutorial", Track("Straight"), Track("Gate", new Vector2(-2.5f, 10f), new Vector2(2.5f, 10f)));
-        var easy = Package("Easy", Track("Left", new Vector2(-2f, 12f)), Track("Right", new Vector2(2f, 12f)));
-        var hard = Package("Hard", Track("Center", new Vector2(0f, 12f)), Track("Zigzag", new Vector2(-1.5f, 6f), new Vector2(1.5f, 14f)));
+        GameObject moving = CreateMovingObstacles(Track("Moving"), obstacle);
+        var easy = Package("Easy", Track("Left", new Vector2(-2f, 12f)), Track("Right", new Vector2(2f, 12f)), moving);
+        var hard = Package("Hard", Track("Center", new Vector2(0f, 12f)), Track("Zigzag", new Vector2(-1.5f, 6f), new Vector2(1.5f, 14f)), moving);
 
         var coins = ScriptableObject.CreateInstance<LevelListCurrencyData>();
         coins.coinIntervals.Add(new CoinsPerLevelInterval { startLevel = 0, endLevel = 0, coinAmount = 3 });
@@ -385,6 +395,45 @@ public class SceneBuilder
         component.StartPos = Trigger(segment, "StartPos", 0f).transform;
         component.EndPos = Trigger(segment, "EndPos", length).transform;
         Solid(segment, "Floor", new Vector3(0f, -0.5f, length / 2f), new Vector3(6f, 1f, length), floor).AddComponent<SegmentFloor>();
+        return segment;
+    }
+
+    // A block that slides to and fro on the left, a shape that rolls on the right and an enemy coin that comes down
+    // the middle leaving a trail, each an Enemy named after what it does; a coin keeping to x 1 or 1.5 passes them all.
+    private GameObject CreateMovingObstacles(GameObject segment, Material obstacle)
+    {
+        GameObject block = Solid(segment, "Mover", new Vector3(-2.5f, 0.5f, 6f), Vector3.one, obstacle);
+        var mover = block.AddComponent<Mover>();
+        mover.Curve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
+        mover.MoveEndPos = new Vector3(1f, 0f, 0f);
+        mover.MoveDuration = 1f;
+        mover.Repeat = true;
+        mover.ActivationDistance = 8f;
+
+        GameObject shape = Solid(segment, "RollingShape", new Vector3(2.5f, 0.5f, 10f), Vector3.one, obstacle);
+        shape.AddComponent<Rigidbody>();
+        shape.AddComponent<RollingShape>().ActivationDistance = 15f;
+
+        GameObject trail = Prefab("EnemyTrail");
+        trail.AddComponent<Rigidbody>();
+        trail.AddComponent<Follower>();
+        trail.AddComponent<MeshFilter>().mesh = mesh;
+        trail.AddComponent<MeshRenderer>().sharedMaterial = obstacle;
+
+        GameObject enemy = Solid(segment, "EnemyCoin", new Vector3(0f, 0.5f, 18f), new Vector3(0.3f, 1f, 1f), obstacle);
+        enemy.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+        enemy.AddComponent<Rigidbody>().drag = 1f;
+        var coin = enemy.AddComponent<EnemyCoin>();
+        coin.Graphic = Child(enemy, "Graphic").transform;
+        coin.ActivationDistance = 20f;
+        var leader = enemy.AddComponent<Leader>();
+        leader.FollowerPrefab = trail;
+        leader.FollowerCount = 3;
+        leader.FollowerDif = 5;
+
+        foreach (GameObject one in new[] { block, shape, enemy })
+            one.tag = "Enemy";
+
         return segment;
     }
 

@@ -39,21 +39,21 @@ public class CoinTests
         scene.Tap("Play");
         Engine.Run(4.5f);
 
-        // Level 1's coins all lie on the middle column, which the coin rolls down.
-        Assert.Empty(Object.FindObjectsOfType<CollectableCoin>());
-        Assert.Equal(3, tail.GetCurrentTailCount());
+        // Two of level 1's coins lie on the middle column, which the coin rolls down.
+        Assert.Single(Object.FindObjectsOfType<CollectableCoin>());
+        Assert.Equal(2, tail.GetCurrentTailCount());
         float[] places = Object.FindObjectsOfType<CoinTail>().Select(coin => coin.transform.position.z).Prepend(scene.Coin.transform.position.z).OrderByDescending(z => z).ToArray();
         Assert.All(places.Zip(places.Skip(1), (ahead, behind) => ahead - behind), gap => Assert.InRange(gap, 0.5f, 1.5f));
         Assert.All(Object.FindObjectsOfType<CoinTail>(), coin => Assert.False(coin.coinTailBody.GetComponent<Collider>().enabled));
 
         Engine.Run(8f);
-        Assert.Equal(4, landed);
+        Assert.Equal(3, landed);
 
         scene.Tap("Next");
         Engine.Run(2f);
         Assert.Equal(0, tail.GetCurrentTailCount());
-        Engine.Run(8.5f);
-        Assert.Equal(1, tail.GetCurrentTailCount());
+        Engine.Run(9.5f);
+        Assert.Equal(2, tail.GetCurrentTailCount());
 
         // What hits the coin is the fail job's; the tail answers the coin's hit.
         scene.Coin.HitObstacle(Object.FindObjectsOfType<BoxCollider>().First(box => box.CompareTag("Enemy")).gameObject);

@@ -25,12 +25,12 @@ public class CurrencyTests
         Engine.Run(12f);
 
         Assert.True(screens.LevelCompletedMenu.activeSelf);
-        // 120, plus the three tail coins and the coin that landed.
-        Assert.Equal("124", screens.LevelCompletedMenu.GetComponent<ShowCurrentCurrency>().Display.text);
-        Assert.Equal("124", counter.text);
+        // 120, plus the two tail coins and the coin that landed.
+        Assert.Equal("123", screens.LevelCompletedMenu.GetComponent<ShowCurrentCurrency>().Display.text);
+        Assert.Equal("123", counter.text);
         Assert.True(scene.Tap("AddCurrency"));
-        Assert.Equal("224", counter.text);
-        Assert.Equal(224, GamePrefs.Currency.Get());
+        Assert.Equal("223", counter.text);
+        Assert.Equal(223, GamePrefs.Currency.Get());
         Play.NoExceptions();
     }
 
@@ -44,16 +44,16 @@ public class CurrencyTests
         scene.Tap("Play");
         Engine.Run(12f);
 
-        Assert.Equal(3, tail.GetCurrentTailCount());
-        Assert.Equal("24", screens.LevelCompletedMenu.GetComponent<ShowCurrentCurrency>().Display.text);
-        Assert.Equal("24", counter.text);
+        Assert.Equal(2, tail.GetCurrentTailCount());
+        Assert.Equal("23", screens.LevelCompletedMenu.GetComponent<ShowCurrentCurrency>().Display.text);
+        Assert.Equal("23", counter.text);
 
-        // Level 2: back to the middle, between the blocks, then straight on to the end.
+        // Level 2: to x 0.76, between the blocks, then straight on to the end.
         scene.Tap("Next");
         Engine.Run(6f);
         Engine.FingerDown(540f, 400f);
         Engine.Frame();
-        Engine.FingerMove(455f, 400f);
+        Engine.FingerMove(497f, 400f);
         Engine.Run(0.4f);
         Engine.FingerMove(540f, 400f);
         Engine.Run(0.5f);
@@ -62,7 +62,7 @@ public class CurrencyTests
 
         Assert.True(screens.LevelCompletedMenu.activeSelf);
         Assert.False(Play.Logged("missionFailed"));
-        Assert.Equal(24 + tail.GetCurrentTailCount() + 1, GamePrefs.Currency.Get());
+        Assert.Equal(23 + tail.GetCurrentTailCount() + 1, GamePrefs.Currency.Get());
         Assert.Equal(GamePrefs.Currency.Get().ToString(), counter.text);
         Play.NoExceptions();
     }

@@ -16,7 +16,7 @@ public class FailTests
 
         Assert.True(Play.Logged("Instantiating::HitParticles"));
         Assert.StartsWith("HitObstacle", SingletonLoad<SoundManager>.Instance.additionalSfxSource.clip.name);
-        Assert.Equal(4, Object.FindObjectsOfType<CoinTail>().Count(tail => tail.coinTailBody.GetComponent<Collider>().enabled));
+        Assert.Equal(2, Object.FindObjectsOfType<CoinTail>().Count(tail => tail.coinTailBody.GetComponent<Collider>().enabled));
         Engine.Frame();
         Assert.True(CameraController.Instance.noise.m_AmplitudeGain > 0f);
 
@@ -60,12 +60,12 @@ public class FailTests
         Engine.Run(0.3f);
         Assert.True(LevelInterfaceManager.Instance.LevelReviveHud.activeSelf);
 
-        // Back times the revive out, which fails the run (55% on the failed menu), and retries the level at once.
+        // Back times the revive out, which fails the run (75% on the failed menu), and retries the level at once.
         Engine.PressKey(KeyCode.Escape);
         Engine.Run(1f);
 
         GameObject percentage = LevelInterfaceManager.Instance.LevelFailedMenu.GetComponent<PercentageCompletedDisplay>().Display;
-        Assert.Equal("55%", percentage.GetComponent<TMPro.TextMeshProUGUI>().text);
+        Assert.Equal("75%", percentage.GetComponent<TMPro.TextMeshProUGUI>().text);
         Assert.True(Play.Logged("RunManager::Retrying Last Run"));
         Assert.Contains("screen StartRunMenu", scene.Show());
         Assert.Contains("level: 2", scene.Show());
@@ -96,10 +96,10 @@ public class FailTests
         Engine.Run(0.5f);
 
         var layout = scene.Run.GetComponent<LevelLayoutManager>();
-        Assert.Equal(new[] { "Revive", "Center", "Center" }, layout.Layout.Select(segment => segment.name));
-        Assert.Equal(4, Object.FindObjectOfType<PlayerTailManager>().GetCurrentTailCount());
+        Assert.Equal(new[] { "Revive", "Center" }, layout.Layout.Select(segment => segment.name));
+        Assert.Equal(2, Object.FindObjectOfType<PlayerTailManager>().GetCurrentTailCount());
         float fromCenter = scene.Coin.transform.position.z - layout.Layout[1].transform.position.z;
-        Assert.Equal((30f + fromCenter) / 74f, scene.Run.currentLevelProgress, 2);
+        Assert.Equal((30f + fromCenter) / 54f, scene.Run.currentLevelProgress, 2);
         Assert.Equal(20, GameCurrencyManager.Instance.CurrentAmount);
         Assert.Equal(button == "ReviveWithCoins", Play.Logged("gameTransaction"));
         Assert.True(scene.Coin.alive);
@@ -154,18 +154,21 @@ public class FailTests
         Engine.Frame();
     }
 
-    // Level 2, whose layout from this seed is NewStart, Zigzag, Center, Center: prefs are read when the game initializes.
+    // Level 2 (prefs are read when the game initializes), laid out NewStart, Zigzag, Center with the debug segment buttons.
     private static SceneBuilder StartAtLevelTwo()
     {
         Engine.Echo = false;
         SceneBuilder scene = SceneBuilder.Build();
         GamePrefs.SetCurrentLevel(1);
         Engine.Run(0.1f);
+        scene.Tap("Zigzag");
+        scene.Tap("Center");
+        scene.Tap("CreateLayout");
         return scene;
     }
 
     // Puts the level's coins on the centre line, then rolls straight ahead, gathering them into a tail,
-    // past the zigzag, into the centre block at z 42 (55% of the level).
+    // past the zigzag, into the centre block at z 42 (75% of the level).
     private static void RollIntoTheCenterBlock(SceneBuilder scene)
     {
         scene.Tap("Play");

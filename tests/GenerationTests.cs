@@ -55,7 +55,7 @@ public class GenerationTests
         Engine.Run(0.1f);
 
         Assert.Equal(4, layout.Layout.Count);
-        Assert.All(layout.Layout.Skip(1), segment => Assert.Contains(segment.name, new[] { "Left", "Right", "Center", "Zigzag" }));
+        Assert.All(layout.Layout.Skip(1), segment => Assert.Contains(segment.name, new[] { "Left", "Right", "Center", "Zigzag", "Moving" }));
         Play.NoExceptions();
     }
 

@@ -8,21 +8,6 @@ using Xunit;
 
 public class ObstacleTests
 {
-    // An obstacle beside the track, built asleep and woken as a scene load would.
-    private static GameObject Obstacle(Vector3 position, params System.Type[] components)
-    {
-        GameObject entity = Asleep("Obstacle");
-        entity.transform.position = position;
-        entity.AddComponent<Rigidbody>().drag = 1f;
-        entity.AddComponent<BoxCollider>();
-        new GameObject("Graphic").transform.SetParent(entity.transform, false);
-
-        foreach (System.Type type in components)
-            entity.AddComponent(type);
-
-        return entity;
-    }
-
     private static GameObject Asleep(string name, Transform parent = null)
     {
         var entity = new GameObject(name);
@@ -31,130 +16,46 @@ public class ObstacleTests
         return entity;
     }
 
-    private static void Toggle(GameObject entity)
+    private static void Toggle(Component obstacle)
     {
-        entity.SetActive(false);
-        entity.SetActive(true);
+        obstacle.gameObject.SetActive(false);
+        obstacle.gameObject.SetActive(true);
+    }
+
+    // Lays level 1 out as NewStart, Moving with the debug segment buttons, as a user can, and finds that obstacle.
+    private static T InTheMovingSegment<T>(SceneBuilder scene) where T : Component
+    {
+        scene.Tap("Moving");
+        scene.Tap("CreateLayout");
+        return Object.FindObjectsOfType<T>()[0];
     }
 
     [Theory]
     [InlineData(EnemyCoin.MovementType.Pursue)]
     [InlineData(EnemyCoin.MovementType.Slalom)]
-    public void EnemyCoinWakesNearTheCoinSteersTumblesOnAHitAndResets(EnemyCoin.MovementType type)
+    public void EnemyCoinWakesNearTheCoinSteersLeavesATrailTumblesOnAHitAndResets(EnemyCoin.MovementType type)
     {
         SceneBuilder scene = Play.Start();
-        GameObject entity = Obstacle(new Vector3(10f, 0.5f, 60f), typeof(EnemyCoin));
-        var enemy = entity.GetComponent<EnemyCoin>();
-        var body = entity.GetComponent<Rigidbody>();
+        var enemy = InTheMovingSegment<EnemyCoin>(scene);
+        var body = enemy.GetComponent<Rigidbody>();
+        var leader = enemy.GetComponent<Leader>();
+        Vector3 start = enemy.transform.position;
         enemy.movementType = type;
-        enemy.Graphic = entity.transform.Find("Graphic");
-        entity.SetActive(true);
 
+        // Held to the right, so the coin is off the enemy's line.
         scene.Tap("Play");
-        Engine.Run(0.5f);
+        Engine.FingerDown(540f, 400f);
+        Engine.Frame();
+        Engine.FingerMove(600f, 400f);
+        Engine.Run(0.3f);
         Assert.True(!enemy.alive && body.isKinematic);
 
-        Engine.Run(1.5f);
+        Engine.Run(0.7f);
         Assert.True(enemy.alive && !body.isKinematic);
-        Assert.True(enemy.Graphic.localEulerAngles.x > 0f && entity.transform.forward.z < 0.99f);
-        Assert.True(type == EnemyCoin.MovementType.Slalom || entity.transform.forward.x < 0f);
+        Assert.True(enemy.Graphic.localEulerAngles.x > 0f);
+        // Pursuit turns toward the coin on the right; a slalom first swings to the left.
+        Assert.InRange(enemy.transform.forward.x * (type == EnemyCoin.MovementType.Pursue ? 1f : -1f), 0.01f, 1f);
         Assert.InRange(new Vector3(body.velocity.x, 0f, body.velocity.z).magnitude, 19f, 20f);
-
-        enemy.HitObstacle(scene.Coin.gameObject);
-        Quaternion heading = entity.transform.rotation;
-        Engine.Run(0.5f);
-        Assert.True(body.constraints == RigidbodyConstraints.None && body.drag == 0f);
-        Assert.Equal(heading, entity.transform.rotation);
-
-        Toggle(entity);
-        Assert.True(!enemy.alive && body.isKinematic && body.drag == 1f);
-        Assert.Equal(new Vector3(10f, 0.5f, 60f), entity.transform.position);
-        Assert.Equal(Quaternion.identity, entity.transform.rotation);
-        Play.NoExceptions();
-    }
-
-    [Fact]
-    public void RollingShapeSpinsAboutItsRightAxisOnceTheCoinIsNear()
-    {
-        SceneBuilder scene = Play.Start();
-        GameObject entity = Obstacle(new Vector3(10f, 0.5f, 60f), typeof(RollingShape));
-        entity.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
-        var body = entity.GetComponent<Rigidbody>();
-        entity.SetActive(true);
-
-        scene.Tap("Play");
-        Engine.Run(0.5f);
-        Assert.Equal(Vector3.zero, body.angularVelocity);
-
-        Engine.Run(1.5f);
-        Assert.Equal(entity.transform.right * 100f, body.angularVelocity);
-
-        Toggle(entity);
-        Assert.Equal(Vector3.zero, body.angularVelocity);
-        Play.NoExceptions();
-    }
-
-    [Theory]
-    [InlineData(false, false, false, 4f)]
-    [InlineData(false, true, false, 0f)]
-    [InlineData(true, false, false, -1f)]
-    [InlineData(false, false, true, 0f)]
-    public void MoverFollowsItsCurveOnceTheCoinIsNear(bool repeat, bool reverse, bool dud, float endY)
-    {
-        SceneBuilder scene = Play.Start();
-        GameObject entity = Obstacle(new Vector3(10f, 0f, 40f), typeof(Mover));
-        var mover = entity.GetComponent<Mover>();
-        var box = entity.GetComponent<BoxCollider>();
-        mover.Curve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
-        mover.MoveEndPos = new Vector3(0f, 4f, 0f);
-        mover.PosMod = new Vector3(1f, 0f, 0f);
-        mover.MoveDuration = 1f;
-        mover.ActivationDistance = 20f;
-        mover.ActivationDistMod = 2f;
-        mover.Repeat = repeat;
-        mover.Reverse = reverse;
-        mover.DudChance = dud ? 1f : 0f;
-        mover.DisableColliderOnActivation = true;
-        entity.SetActive(true);
-
-        Assert.InRange(entity.transform.position.x, 9f, 11f);
-        Assert.Equal(reverse ? 4f : 0f, entity.transform.position.y);
-
-        scene.Tap("Play");
-        Engine.Run(1f);
-        Assert.True(box.enabled);
-
-        Engine.Run(1.5f);
-        Assert.Equal(dud, box.enabled);
-        Engine.Run(2f);
-        if (endY >= 0f)
-            Assert.Equal(endY, entity.transform.position.y, 3);
-        else
-            Assert.InRange(entity.transform.position.y, 0f, 3.99f);
-
-        Toggle(entity);
-        Assert.True(box.enabled);
-        Play.NoExceptions();
-    }
-
-    [Fact]
-    public void LeaderPlacesUpToFollowerCountFollowersOnItsPastPoses()
-    {
-        SceneBuilder scene = Play.Start();
-        GameObject follower = Asleep("Follower", scene.Prefabs.transform);
-        follower.AddComponent<Rigidbody>();
-        follower.AddComponent<Follower>();
-
-        GameObject entity = Obstacle(new Vector3(10f, 0.5f, 60f), typeof(EnemyCoin), typeof(Leader));
-        entity.GetComponent<EnemyCoin>().Graphic = entity.transform.Find("Graphic");
-        var leader = entity.GetComponent<Leader>();
-        leader.FollowerPrefab = follower;
-        leader.FollowerCount = 3;
-        leader.FollowerDif = 5;
-        entity.SetActive(true);
-
-        scene.Tap("Play");
-        Engine.Run(3f);
         Assert.Equal(3, leader.FollowerList.Count);
         for (int i = 0; i < 3; i++)
         {
@@ -162,10 +63,68 @@ public class ObstacleTests
             Assert.Equal(leader.PosRotList[leader.PosRotList.Count - 5 * (i + 1)].pos, leader.FollowerList[i].transform.position);
         }
 
+        enemy.HitObstacle(scene.Coin.gameObject);
+        Quaternion heading = enemy.transform.rotation;
+        Engine.Run(0.5f);
+        Assert.True(body.constraints == RigidbodyConstraints.None && body.drag == 0f);
+        Assert.Equal(heading, enemy.transform.rotation);
+
         List<Follower> followers = leader.FollowerList.ToList();
-        Toggle(entity);
+        Toggle(enemy);
+        Assert.True(!enemy.alive && body.isKinematic && body.drag == 1f);
+        Assert.Equal(start, enemy.transform.position);
         Assert.Empty(leader.FollowerList);
         Assert.All(followers, one => Assert.False(one.gameObject.activeSelf));
+        Play.NoExceptions();
+    }
+
+    [Fact]
+    public void RollingShapeSpinsAboutItsRightAxisOnceTheCoinIsNear()
+    {
+        SceneBuilder scene = Play.Start();
+        var shape = InTheMovingSegment<RollingShape>(scene);
+        var body = shape.GetComponent<Rigidbody>();
+
+        scene.Tap("Play");
+        Assert.Equal(Vector3.zero, body.angularVelocity);
+        Engine.Run(0.5f);
+        Assert.Equal(shape.transform.right * 100f, body.angularVelocity);
+
+        Toggle(shape);
+        Assert.Equal(Vector3.zero, body.angularVelocity);
+        Play.NoExceptions();
+    }
+
+    // The segment's mover slides from x -2.5 to -1.5 and back in a second, once the coin is within 8 of it.
+    [Theory]
+    [InlineData(false, false, false, -1.5f)]
+    [InlineData(false, true, false, -2.5f)]
+    [InlineData(true, false, false, float.NaN)]
+    [InlineData(false, false, true, -2.5f)]
+    public void MoverFollowsItsCurveOnceTheCoinIsNear(bool repeat, bool reverse, bool dud, float endX)
+    {
+        SceneBuilder scene = Play.Start();
+        var mover = InTheMovingSegment<Mover>(scene);
+        var box = mover.GetComponent<BoxCollider>();
+        mover.Repeat = repeat;
+        mover.Reverse = reverse;
+        mover.DudChance = dud ? 1f : 0f;
+        mover.DisableColliderOnActivation = true;
+        Toggle(mover);
+
+        scene.Tap("Play");
+        Engine.Run(0.3f);
+        Assert.True(box.enabled);
+        Engine.Run(0.5f);
+        Assert.Equal(dud, box.enabled);
+        Engine.Run(1.5f);
+        if (float.IsNaN(endX))
+            Assert.InRange(mover.transform.position.x, -2.49f, -1.51f);
+        else
+            Assert.Equal(endX, mover.transform.position.x, 3);
+
+        Toggle(mover);
+        Assert.True(box.enabled);
         Play.NoExceptions();
     }
 

@@ -175,16 +175,12 @@ public class ToolsTests
     {
         Engine.Echo = false;
         SceneBuilder scene = SceneBuilder.Build();
-        var tree = new GameObject("Tree").AddComponent<RandomizeTransformData>();
-        tree.transform.SetParent(scene.Run.transform);
-        tree.transform.localPosition = new Vector3(5f, 0f, 5f);
-        tree.PositionRange = new Vector3(1f, 0f, 1f);
-        tree.ScaleRange = new Vector3(0.5f, 0.5f, 0.5f);
+        Transform hill = scene.Run.GetComponentInChildren<RandomizeTransformData>().transform;
         Engine.Run(0.1f);
-        Vector3 position = tree.transform.localPosition;
-        Assert.True(position != new Vector3(5f, 0f, 5f) && position.y == 0f);
-        Assert.InRange(position.x, 4f, 6f);
-        Assert.InRange(tree.transform.localScale.y, 0.5f, 1.5f);
+        Vector3 position = hill.localPosition;
+        Assert.True(position != new Vector3(15f, 0f, 60f) && position.y == 0f);
+        Assert.InRange(position.x, 12f, 18f);
+        Assert.InRange(hill.localScale.y, 0.5f, 1.5f);
         Play.NoExceptions();
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's 3D and 2D physics, plain: bodies move by their velocity (3D with drag, stopping at a static box they run into), overlapping boxes send enter/exit (2D ones the 2D messages), rays hit 3D boxes.
+// Stand-in for Unity's 3D and 2D physics, plain: bodies move by their velocity (3D with drag, stopping at a box they run into), overlapping boxes send enter/exit (2D ones the 2D messages), rays hit 3D boxes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -155,6 +155,8 @@ namespace UnityEngine
         {
             foreach (Rigidbody body in Runtime.Live<Rigidbody>())
             {
+                body.moved = Vector3.zero;
+
                 if (body.isKinematic)
                     continue;
 
@@ -221,19 +223,20 @@ namespace UnityEngine
             }
         }
 
-        // A body that runs into a collider with no body of its own loses its velocity into it, as Unity's contact
-        // stops it; after the scripts heard of it, so a push they give into it stops too. The face hit is the one
-        // it came in through: of the axes on which it did not overlap the box before this step, the one crossed
-        // last (a face it only touches counts as crossed now). Only on entering: bodies are not pushed apart.
+        // A body that runs into another collider loses its velocity into it, as Unity's contact stops it; after the
+        // scripts heard of it, so a push they give into it stops too. The face hit is the one it came in through: of
+        // the axes on which the two did not overlap before this step, the one crossed last (a face it only touches
+        // counts as crossed now). Only on entering: bodies are not pushed apart.
         private static void Stop(Collider moving, Collider other)
         {
-            if (!((IShape)moving).Dynamic || other.attachedRigidbody != null)
+            if (!((IShape)moving).Dynamic)
                 return;
 
             Rigidbody body = moving.attachedRigidbody;
             Bounds a = moving.bounds;
             Bounds b = other.bounds;
-            var before = new Bounds(a.center - body.moved, a.extents * 2f);
+            Vector3 moved = body.moved - (other.attachedRigidbody != null ? other.attachedRigidbody.moved : Vector3.zero);
+            var before = new Bounds(a.center - moved, a.extents * 2f);
             int axis = -1;
             float latest = float.PositiveInfinity;
 
@@ -241,7 +244,7 @@ namespace UnityEngine
             {
                 float overlap = Overlap(a, b, index);
                 // How much of the step it has been over this face.
-                float since = overlap <= 0f ? 0f : overlap / Math.Abs(body.moved[index]);
+                float since = overlap <= 0f ? 0f : overlap / Math.Abs(moved[index]);
 
                 if (Overlap(before, b, index) <= 0f && since < latest)
                 {
