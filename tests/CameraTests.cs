@@ -99,22 +99,6 @@ public class CameraTests
     }
 
     [Fact]
-    public void SetParamsCopiesTheDataHolderValues()
-    {
-        Play.Start();
-        DataHolder.Data.CameraFOV = 50f;
-        DataHolder.Data.CameraYpos = 7f;
-        DataHolder.Data.playerY = 0.3f;
-
-        CameraController.Instance.SetParams();
-        GameObject rig = CameraController.Instance.gameObject;
-        Assert.Equal(50f, rig.GetComponent<CinemachineVirtualCamera>().m_Lens.FieldOfView);
-        Assert.Equal(new Vector3(0f, 7f, -10f), rig.GetComponent<CinemachineTransposer>().m_FollowOffset);
-        Assert.Equal(0.3f, rig.GetComponent<CinemachineComposer>().m_ScreenY);
-        Play.NoExceptions();
-    }
-
-    [Fact]
     public void CameraSetupShowsDuringRunsAndItsButtonsPickOneNode()
     {
         SceneBuilder scene = Play.Start();

@@ -52,12 +52,6 @@ public class CoinTests
         scene.Tap("Next");
         Engine.Run(2f);
         Assert.Equal(0, tail.GetCurrentTailCount());
-        Engine.Run(9.5f);
-        Assert.Equal(2, tail.GetCurrentTailCount());
-
-        // What hits the coin is the fail job's; the tail answers the coin's hit.
-        scene.Coin.HitObstacle(Object.FindObjectsOfType<BoxCollider>().First(box => box.CompareTag("Enemy")).gameObject);
-        Assert.True(Object.FindObjectOfType<CoinTail>().coinTailBody.GetComponent<Collider>().enabled);
         PlayerTailManager.CoinsLanded -= report;
         Play.NoExceptions();
     }

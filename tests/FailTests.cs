@@ -44,6 +44,7 @@ public class FailTests
 
         Assert.False(scene.Coin.alive);
         Assert.True(Play.Logged("Coin::Free Falling"));
+        Assert.True(Play.Logged("obstacleName=, "));
         Assert.All(LevelCamaraManager.Instance.Targets, rig => Assert.Null(rig.GetComponent<CinemachineVirtualCamera>().Follow));
         Play.NoExceptions();
     }

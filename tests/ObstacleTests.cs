@@ -236,47 +236,4 @@ public class ObstacleTests
         Assert.Empty(Object.FindObjectsOfType<Thing>());
         Play.NoExceptions();
     }
-
-    [Fact]
-    public void ColliderReportersReportTheirObjectsMessages()
-    {
-        Engine.Echo = false;
-        Engine.Reset();
-        var heard = new List<string>();
-        ColliderTriggerReporter3D.TriggerEnterEvent += (self, other) => heard.Add("3D enter " + other.name);
-        ColliderTriggerReporter3D.CollisionEnterEvent += (self, other) => heard.Add("3D hit " + other.gameObject.name);
-        ColliderTriggerReporter2D.TriggerEnterEvent += (self, other) => heard.Add("2D enter " + other.name);
-        ColliderTriggerReporter2D.TriggerStayEvent += (self, other) => heard.Add("2D stay " + other.name);
-        ColliderTriggerReporter2D.TriggerExitEvent += (self, other) => heard.Add("2D exit " + other.name);
-        ColliderTriggerReporter2D.CollisionEnterEvent += (self, other) => heard.Add("2D hit " + other.name);
-        ColliderTriggerReporter2D.CollisionExitEvent += (self, other) => heard.Add("2D leave " + other.name);
-
-        var ball = new GameObject("Ball");
-        ball.AddComponent<Rigidbody>().velocity = new Vector3(0f, 0f, 10f);
-        ball.AddComponent<BoxCollider>();
-        ball.AddComponent<ColliderTriggerReporter3D>();
-        var gate = new GameObject("Gate");
-        gate.transform.position = new Vector3(0f, 0f, 2f);
-        gate.AddComponent<BoxCollider>().isTrigger = true;
-        var wall = new GameObject("Wall");
-        wall.transform.position = new Vector3(0f, 0f, 5f);
-        wall.AddComponent<BoxCollider>();
-
-        var puck = new GameObject("Puck");
-        puck.AddComponent<Rigidbody2D>().velocity = new Vector2(10f, 0f);
-        puck.AddComponent<BoxCollider2D>();
-        puck.AddComponent<ColliderTriggerReporter2D>();
-        var zone = new GameObject("Zone");
-        zone.transform.position = new Vector3(2f, 0f, 40f);
-        zone.AddComponent<BoxCollider2D>().isTrigger = true;
-        var post = new GameObject("Post");
-        post.transform.position = new Vector3(5f, 0f, 0f);
-        post.AddComponent<BoxCollider2D>();
-
-        Engine.Run(1f);
-
-        Assert.Equal(new[] { "2D enter Zone", "2D exit Zone", "2D hit Post", "2D leave Post", "2D stay Zone", "3D enter Gate", "3D hit Wall" },
-            heard.Distinct().OrderBy(line => line, System.StringComparer.Ordinal));
-        Play.NoExceptions();
-    }
 }

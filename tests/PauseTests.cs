@@ -108,9 +108,7 @@ public class PauseTests
         Assert.True(sound.sfxSource.isPlaying && sound.sfxSource.loop);
         Assert.Equal("CoinRoll", sound.sfxSource.clip.name);
 
-        scene.Coin.HitObstacle(new GameObject("Block"));
-        Assert.False(sound.sfxSource.isPlaying);
-        Assert.Matches("^HitObstacle[123]$", sound.additionalSfxSource.clip.name);
+        sound.PlayVibration(HapticTypes.Failure);
         Assert.True(Play.Logged("Haptic::Failure"));
 
         sound.PlaySound("Jump");

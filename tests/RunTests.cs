@@ -29,6 +29,7 @@ public class RunTests
         Assert.False(screens.StartRunMenu.activeSelf);
         Assert.True(screens.LevelHud.activeSelf);
         Assert.Contains("关卡 1", scene.Show());
+        Assert.True(Play.Logged("missionStarted::{isTutorial=False, missionID=1, missionName=1, missionStartedType=new, userXP=0, skinName="));
         Assert.True(scene.Coin.alive);
         Assert.InRange(scene.Coin.Body.velocity.z, scene.Coin.CoinForwardSpeed * 0.95f, scene.Coin.CoinForwardSpeed);
         Assert.InRange(scene.Coin.transform.position.z, 15f, 25f);

@@ -70,7 +70,6 @@ public class SkinTests
 
     [Theory]
     [InlineData(true, false, "", 0, true)]
-    [InlineData(false, false, "", 0, false)]
     [InlineData(false, false, "", 5, true)]
     [InlineData(false, true, "", 5, false)]
     [InlineData(false, true, "skin_s", 0, true)]

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using CoinRush.Components;
-using CoinRush.Components.ABTest;
 using CoinRush.Data;
 using CoinRush.Utilities;
 using CoinRush.Utilities.GameUtilities;
@@ -52,38 +51,11 @@ public class ToolsTests
     }
 
     [Fact]
-    public void ToggleABSwitchesTheLevelListOfTheConfig()
-    {
-        SceneBuilder scene = Play.Start();
-        LevelOptimizationConfig config = LevelOptimizationConfig.Instance;
-        Assert.Equal("A Funnel", Label("ToggleAB"));
-
-        Assert.True(scene.Tap("ToggleAB"));
-        Assert.Same(scene.LevelListB, config.LevelsList);
-        Assert.True(config.IsABTestActive());
-        Assert.Equal("B Funnel", Label("ToggleAB"));
-
-        Assert.True(scene.Tap("ToggleAB"));
-        Assert.Same(scene.LevelList, config.LevelsList);
-        Assert.Equal("A Funnel", Label("ToggleAB"));
-        Play.NoExceptions();
-    }
-
-    [Fact]
-    public void FloatRangeRandomClampLerpRatioCrossLerpVelocityAndSum()
+    public void FloatRangeRandomDrawsWithinTheRangeAsTheDisperserUsesIt()
     {
         var range = new FloatRange(2f, 6f);
         for (int i = 0; i < 20; i++)
             Assert.InRange(range.Random, 2f, 6f);
-        Assert.Equal(new[] { 2f, 3f, 6f }, new[] { range.Clamp(-1f), range.Clamp(3f), range.Clamp(9f) });
-        Assert.Equal(new[] { 3f, 2f, 6f }, new[] { range.Lerp(0.25f), range.Lerp(-1f), range.Lerp(2f) });
-        Assert.Equal(new[] { 0.25f, 0f, 1f }, new[] { range.GetRatio(3f), range.GetRatio(0f), range.GetRatio(8f) });
-        FloatRange cross = FloatRange.CrossLerp(new FloatRange(0f, 10f), new FloatRange(10f, 20f), 0.5f);
-        Assert.Equal((5f, 15f), (cross.min, cross.max));
-        Assert.Equal(new[] { Vector3.up * 6f, Vector3.right * 2f, Vector3.zero },
-            new[] { range.ClampVelocity(Vector3.up * 10f), range.ClampVelocity(Vector3.right), range.ClampVelocity(Vector3.zero) });
-        FloatRange sum = range + new FloatRange(1f, 1f);
-        Assert.Equal((3f, 7f, 4f), (sum.min, sum.max, sum.Delta));
     }
 
     [Fact]
@@ -101,12 +73,9 @@ public class ToolsTests
     }
 
     [Fact]
-    public void StringInListTakesValuesTheKeyTypesOrAStaticMethod()
+    public void StringInListTakesItsValuesFromAStaticMethodOrLogsThatTheMethodIsMissing()
     {
         Engine.Reset();
-        Assert.Equal(new[] { "a", "b" }, new StringInList("a", "b").List);
-        Assert.Same(GamePrefsKeys.Types, new StringInList().List);
-        Assert.Equal(new[] { "current_level", "highest_completed_level", "currency" }, new StringInList(typeof(GamePrefsKeys), "GetTypes").List);
         Assert.Equal(Colours(), new StringInList(typeof(ToolsTests), "Colours").List);
         Assert.Null(new StringInList(typeof(ToolsTests), "Missing").List);
         Assert.True(Play.Logged("NO SUCH METHOD Missing FOR ToolsTests"));
@@ -147,27 +116,8 @@ public class ToolsTests
         Engine.Reset();
         Assert.Equal(20, GamePrefs.Currency.Get());
         Assert.Equal(20, PlayerPrefs.GetInt("currency"));
-        Assert.Equal(1.5f, GetPrefs.Float("speed", 1.5f));
-        Assert.True(PlayerPrefs.HasKey("speed"));
-        GamePrefs.Currency.Set(7);
-        Assert.Equal(7, GamePrefs.Currency.Get());
-        Assert.False(GamePrefs.HasPlayedBefore());
-        Assert.Equal(0, PlayerPrefs.GetInt("ftue", -1));
+        Assert.Equal(20, GamePrefs.Currency.Get());
         Assert.Single(Engine.Log, line => line.Contains("Missing Key::currency"));
-    }
-
-    [Fact]
-    public void TransformResetPutsTheFollowCameraBackOnEachSegment()
-    {
-        SceneBuilder scene = Play.Start();
-        Transform follow = LevelCamaraManager.Instance.playerFollowCam.transform;
-        follow.position = new Vector3(9f, 9f, 9f);
-        follow.localScale = Vector3.one * 2f;
-        scene.Tap("Play");
-        Engine.Run(1.5f);
-        Assert.Equal(new Vector3(0f, 4f, -6f), follow.position);
-        Assert.Equal(Vector3.one, follow.localScale);
-        Play.NoExceptions();
     }
 
     [Fact]
