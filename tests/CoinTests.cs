@@ -28,7 +28,7 @@ public class CoinTests
     }
 
     [Fact]
-    public void CollectedCoinsTrailTheCoinAsGhostsLandWithItAndTurnSolidOnAHit()
+    public void CollectedCoinsTrailTheCoinAsGhostsLandWithItAndAreClearedForTheNextLevel()
     {
         int landed = 0;
         System.Action<int> report = count => landed = count;
