@@ -133,9 +133,10 @@ public class PlayerTailManager : MonoBehaviour
     void OnDestroy()
     {
         coin.CoinCollected -= HandleCoinCollected;
-        coin.Died -= HandleCoinDied;
+        coin.CollidedWithObstacle -= HandleCoinDied;
+        coin.Falling -= HandleCoinFalling;
         coin.CoinLanded -= HandleCoinLanded;
-        CoinRush.Components.RunManager.Instance.RunInitializing -= Initialize;
+        CoinRush.Components.RunManager.Instance.RunInitialized -= Initialize;
         CoinRush.Components.RunManager.CoinRevived -= HandleCoinRevived;
         // Raised with null so listeners drop any reference to this manager.
         PlayerTailManager.AnnounceTailEnabled(false, null);

@@ -15,6 +15,7 @@ public class Thing : MonoBehaviour
         if(Bounds == null)
         {
             Bounds = new GameObject("Bounds").transform;
+            Bounds.SetParent(transform, false);
         }
 
         Bounds.localScale = boundsSize;

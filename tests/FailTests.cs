@@ -46,6 +46,11 @@ public class FailTests
         Assert.True(Play.Logged("Coin::Free Falling"));
         Assert.True(Play.Logged("obstacleName=, "));
         Assert.All(LevelCamaraManager.Instance.Targets, rig => Assert.Null(rig.GetComponent<CinemachineVirtualCamera>().Follow));
+
+        // Failed within four seconds of the start: the run's late connect leaves the stick off.
+        Engine.Run(3f);
+        Assert.True(LevelInterfaceManager.Instance.LevelFailedMenu.activeSelf);
+        Assert.False(Joystick.Instance.Connected);
         Play.NoExceptions();
     }
 

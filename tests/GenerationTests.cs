@@ -157,6 +157,8 @@ public class GenerationTests
         Engine.Echo = false;
         SceneBuilder scene = SceneBuilder.Build();
         LevelOptimizationConfig.Instance.HandleResponse(LevelOptimizationConfig.AbTest.active);
+        // A second copy, as a scene reload brings, keeps the optimized choice.
+        new GameObject("LevelOptimization").AddComponent<LevelOptimizationConfig>();
         Assert.Same(scene.LevelListB, LevelOptimizationConfig.Instance.LevelsList);
         Engine.Frame();
         Text label = Object.FindObjectsOfType<ToggleAB>().Single().Button.GetComponentInChildren<Text>();

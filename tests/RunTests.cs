@@ -111,6 +111,9 @@ public class RunTests
         scene.Tap("Play");
         Engine.Run(12f);
         LevelEndSegment end = scene.Run.GetEndSegment();
+        int coinEntered = 0, runEntered = 0;
+        scene.Coin.EnteringSegment += (sender, args) => coinEntered++;
+        scene.Run.EnteringSegment += (sender, args) => runEntered++;
 
         Assert.True(scene.Tap("Next"));
         Assert.Equal(Vector3.zero, end.End.position);
@@ -125,6 +128,8 @@ public class RunTests
         Assert.Equal(scene.Coin.OriginalForwardSpeed, scene.Coin.CoinForwardSpeed);
         Assert.Equal(1f, Time.timeScale);
         Assert.Contains("关卡 2", scene.Show());
+        Assert.True(coinEntered > 0);
+        Assert.Equal(coinEntered, runEntered);
         Assert.True(scene.Coin.alive);
         Play.NoExceptions();
     }

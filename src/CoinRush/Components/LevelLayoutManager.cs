@@ -75,9 +75,8 @@ namespace CoinRush.Components
 
         public LevelEndSegment FindEndSegment()
         {
-            // The end segment is always the last layout entry; this throws if it lacks
-            // LevelEndSegment.
-            return Layout.GetLast().GetComponent<LevelEndSegment>();
+            // The end segment is popped from Layout when the level is generated and kept apart.
+            return EndSegment;
         }
 
          ///++++

@@ -106,8 +106,8 @@ namespace CoinRush.Components
 
         public void ClickedRetry()
         {
-            // Matches the 4-second limit at which the retry button appears.
-            if (t >= 4 || retryClicked || reviveClicked)
+            // Matches the 4-second limit at which the retry button appears; ignored once timed out.
+            if (t >= 4 || retryClicked || reviveClicked || timeout)
                 return;
 
             retryClicked = true;

@@ -307,15 +307,16 @@ namespace CoinRush.Components
             ConnectJoystickOnNewRun();
 
             this.Raise(RunStarting);
-            // Added on every run without removal, so HandleEnteringSegment gains another
-            // subscription each run and runs repeatedly per segment.
+            // Removed first, so HandleEnteringSegment stays subscribed once however many runs start.
+            Coin.Instance.EnteringSegment -= HandleEnteringSegment;
             Coin.Instance.EnteringSegment += HandleEnteringSegment;
             SendDeltaEvent.MissionStarted(string.Empty);
             SDK.instance.IsVideo();
             // Four seconds after start the joystick is connected regardless of ConsecutiveRuns,
-            // covering next-level runs that skipped ConnectJoystickOnNewRun.
+            // covering next-level runs that skipped ConnectJoystickOnNewRun, unless the coin died.
             yield return new WaitForSeconds(4f);
-            Joystick.Instance.Connect().InputListener_TouchScreen(Vector3.zero);
+            if (Coin.Instance.alive)
+                Joystick.Instance.Connect().InputListener_TouchScreen(Vector3.zero);
 
         }
 

@@ -70,9 +70,9 @@ namespace CoinRush.Data
             //this attempted to solve the issue of index not found at replaying levels
             else if (LevelWithNewColorAlreadyPlayer(level))
             {
-                // Assumes the scheme added for this level is still the last entry; true only if no
-                // later scheme was added.
-                return AvailableSchemes[AvailableSchemes.Count - 1];
+                // Schemes are added in the order their change levels are first played, after the
+                // template ones; this level's is the one after those played up to it.
+                return AvailableSchemes[AvailableSchemesTemplate.Count + schemeChangeLevel.Count(change => change <= level + 1 && GamePrefs.GetPlayedLevel(change) == 1) - 1];
             }
             //should add new color scheme returns true only if the player is playing the level for the first time
             else if (ShouldAddNewColorScheme(level))

@@ -24,7 +24,7 @@ namespace CoinRush.Skins
         }
         void OnEnable()
         {
-            Set(3,10);
+            Set(_current,_total);
         }
     }
 }

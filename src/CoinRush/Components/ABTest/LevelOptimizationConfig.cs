@@ -29,8 +29,8 @@ namespace CoinRush.Components.ABTest
         public static bool Exists { get { return Instance != null; } }
 
         /// <summary>
-        /// The first copy becomes the kept instance. Later copies still reset the shared list to
-        /// default, which drops an optimized choice made before.
+        /// The first copy becomes the kept instance and starts on the default list. Later copies
+        /// leave the kept list, so an optimized choice made before stays.
         /// </summary>
         public void Awake()
         {
@@ -38,10 +38,8 @@ namespace CoinRush.Components.ABTest
             {
                 Instance = this;
                 DontDestroyOnLoad(gameObject);
+                Instance.LevelsList = Instance.LevelsListDefault;
             }
-
-            // Writes through Instance, so a later duplicate changes the first object, not itself.
-            Instance.LevelsList = Instance.LevelsListDefault;
         }
 
         /// <summary>

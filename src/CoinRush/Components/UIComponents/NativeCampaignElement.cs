@@ -25,7 +25,7 @@ namespace CoinRush.Components.UIComponents
                 HideDisplay();
             }
 
-            IPsdkBanners banners = PSDKMgr.Instance.GetBannersService();
+            IPsdkBanners banners = PSDKMgr.Instance != null ? PSDKMgr.Instance.GetBannersService() : null;
             if (banners != null)
             {
                 if (banners.IsActive() && DisplayActive)
