@@ -114,7 +114,7 @@ public class LTBezier
         // starting at 0.
         this.len = 1f / precision;
         this.arcLengths = new float[((int)this.len+1)];
-        this.arcLengths[0] = (float)0;
+        this.arcLengths[0] = 0f;
 
         Vector3 prev = a;
 
@@ -122,7 +122,7 @@ public class LTBezier
 
         for (int i = 1; i <= this.len; i++)
         {
-            Vector3 B = this.bezierPoint(((float)i * precision));
+            Vector3 B = this.bezierPoint(i * precision);
             arcLengthCnt += (prev - B).magnitude;
             this.arcLengths[i] = arcLengthCnt;
             prev = B;
@@ -143,7 +143,7 @@ public class LTBezier
         int index = 0;
         while (low < high)
         {
-            index = low + (int)((high - low) / 2);
+            index = low + (high - low) / 2;
             if (this.arcLengths[index] < targetLength)
             {
                 low = index + 1;
@@ -162,7 +162,7 @@ public class LTBezier
             index = 0;	
         }
 
-        return ((float) index + (targetLength - this.arcLengths[index]) / (this.arcLengths[index + 1] - this.arcLengths[index])) / this.len;
+        return (index + (targetLength - this.arcLengths[index]) / (this.arcLengths[index + 1] - this.arcLengths[index])) / this.len;
     }
 
     private Vector3 bezierPoint(float t)

@@ -74,8 +74,8 @@ namespace CoinRush.Components
             {
                 // Offset is cleared only for new and retry runs; a revive keeps the offset saved
                 // at death.
-                lastCoinPos = (0);
-                levelSize = (LayoutManager.LevelSize);
+                lastCoinPos = 0;
+                levelSize = LayoutManager.LevelSize;
             }
                
         }

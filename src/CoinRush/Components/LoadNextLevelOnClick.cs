@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
 
 using CoinRush.Extensions;
 
@@ -13,7 +12,7 @@ namespace CoinRush.Components
         public void Awake()
         {
             this.GetComponent<Button>()
-                .onClick.AddListener(new UnityAction(this.HandleClick));
+                .onClick.AddListener(this.HandleClick);
         }
 
         public void OnEnable()

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
 
 using CoinRush.Extensions;
 using CoinRush.Utilities.GameUtilities;
@@ -14,7 +13,7 @@ namespace CoinRush.Components
         {
             // Needs a Button on the same GameObject.
             this.GetComponent<Button>()
-                .onClick.AddListener(new UnityAction(this.HandleClick));
+                .onClick.AddListener(this.HandleClick);
         }
 
         public void OnEnable()

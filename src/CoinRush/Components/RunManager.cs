@@ -473,7 +473,7 @@ namespace CoinRush.Components
             SingletonLoad<SoundManager>.Instance.StopSound("CoinRoll");
             // Sends last and previous segment names plus segment index before any reset clears
             // them.
-            SendDeltaEvent.LogSegmentsInfo(GetLastActiveSegment() == null ? "StartSegment" : GetLastActiveSegment().ToString(), preLastActiveSegment, segmentIndex);
+            SendDeltaEvent.LogSegmentsInfo(GetLastActiveSegment() == null ? "StartSegment" : GetLastActiveSegment(), preLastActiveSegment, segmentIndex);
             SendDeltaEvent.MissionFailed();
 
             levelType = LevelType.New;
@@ -529,7 +529,7 @@ namespace CoinRush.Components
             var pos = Coin.Instance.transform.position.z;
             var levelSize = GetComponent<LevelLayoutManager>().LevelSize;
             
-            float value = (float)pos / levelSize;
+            float value = pos / levelSize;
             value = value < 0f ? 0f : (value > 1f ? 1f : value);
 
             return (int)(value*100);
