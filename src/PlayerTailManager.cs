@@ -107,7 +107,6 @@ public class PlayerTailManager : MonoBehaviour
     {
         var tailCoin = Utils.SpawnObject(coinTail, transform).GetComponent<CoinTail>();
         tailCoin.Initialize();
-        var coinWidth = tailCoin.GetWidth();
         // New tail coins start as ghosts; a collision with an obstacle turns the whole tail solid
         // through SetAllToGhost(false).
         tailCoin.SetGhost(true);

@@ -59,8 +59,6 @@ namespace CoinRush.Components
 
         void EnteringSegment(object sender, EventArgs args)
         {
-            Transform targetFollow = playerFollowCam.Follow;
-
             // The follow camera is put back to its saved pose before it is activated, so it does
             // not start from where the previous segment left it.
             playerFollowCam.GetComponent<TransformReset>().Reset();
@@ -166,8 +164,6 @@ namespace CoinRush.Components
         /// </summary>
         private List<GameObject> GenerateFullCameraTargets()
         {
-            LevelFinishManager finish = this.GetComponent<LevelFinishManager>();
-
             List<GameObject> all_cameras = this.Targets.ToList();
             all_cameras.Add(tunnelCam.gameObject);
 

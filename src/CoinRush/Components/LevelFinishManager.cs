@@ -190,7 +190,7 @@ namespace CoinRush.Components
 
             while (time_left > 0)
             {
-                float y_velocity = velocity.y = Coin.Instance.Body.velocity.y;
+                velocity.y = Coin.Instance.Body.velocity.y;
                 Coin.Instance.Body.velocity = velocity;
 
                 time_left -= Time.deltaTime;

@@ -40,8 +40,6 @@ namespace CoinRush.Components
 
         private void CheckForReviveOption()
         {
-            Boolean revive_availible_through_ads = true;
-
             // Must match the 6 used for the fill ratio in Update.
             t = 6;
             timeout = false;

@@ -77,8 +77,7 @@ namespace CoinRush.Data
             //should add new color scheme returns true only if the player is playing the level for the first time
             else if (ShouldAddNewColorScheme(level))
             {
-                var newIndex = CheckForNewColorScheme(level);
-                return newIndex;
+                return CheckForNewColorScheme(level);
             }
             //main part, if no scheme should be added do this, select a random sceme from the index list, if the list is empty populate the list with items from
             //the available list, this ensures a end less loop of color scheme use
