@@ -37,8 +37,8 @@ public class CoinSpawnManager : MonoBehaviour
                 allSpawnPoints.Add(spawnPoints[i][j].GetSpawnPointData());
                 // Grid x is the row and y is the column. The index must be below rows * columns or
                 // the assignment throws.
-                var rand = (int)(spawnPoints[i][j].GetGridPos().y + spawnPoints[i][j].GetGridPos().x * columns);
-                spawnTable[rand] = true;
+                var cellIndex = (int)(spawnPoints[i][j].GetGridPos().y + spawnPoints[i][j].GetGridPos().x * columns);
+                spawnTable[cellIndex] = true;
             }
         }
     }
@@ -70,8 +70,8 @@ public class CoinSpawnManager : MonoBehaviour
             if (spawnTable[i])
             {
                 // Column within the row: 13 - 2*5 = 3.
-                int row = i - (currentRow * columns);
-                tempColumns[currentRow].Add(row);
+                int column = i - (currentRow * columns);
+                tempColumns[currentRow].Add(column);
             }
         }
         

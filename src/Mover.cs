@@ -207,9 +207,9 @@ public class Mover : MonoBehaviour
         // Includes disabled colliders but skips those on inactive child objects.
         var colliders = GetComponentsInChildren<Collider>();
 
-        foreach(var colliderState in colliders)
+        foreach(var collider in colliders)
         {
-			result.Add(new ColliderState(colliderState, colliderState.enabled));
+			result.Add(new ColliderState(collider, collider.enabled));
 		}
 
         return result;

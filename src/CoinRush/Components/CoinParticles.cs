@@ -23,11 +23,11 @@ namespace CoinRush.Components
 
 		private void HandleObstacleCollision( object sender, ValueArgs<GameObject> args )
 		{
-			GameObject match = GameUtilities.InstantiateEntity
+			GameObject particles = GameUtilities.InstantiateEntity
 				.Perform( HitParticles )
 				.SetActiveState( true );
 
-			match.transform.position = transform.position;
+			particles.transform.position = transform.position;
 		}
 	}
 }

@@ -19,7 +19,7 @@ namespace CoinRush.Data
         private List<int> _additional_color_schemes;
         public List<ColorSchemeData> AvailableSchemes;
         private List<ColorSchemeData> AdditionalSchemes;
-        private int[] nums;
+        private int[] savedPositions;
 
         /// <summary>
         /// Has a side effect: the first call for a change level marks it played and returns true;
@@ -162,9 +162,9 @@ namespace CoinRush.Data
             {
                 string myList = HCPlayerPrefs.GetString("color_schemes_list", string.Empty);
                 // Any entry that is not a number makes int.Parse throw here.
-                nums = System.Array.ConvertAll(myList.Split(','), int.Parse);
+                savedPositions = System.Array.ConvertAll(myList.Split(','), int.Parse);
 
-                foreach (int element in nums)
+                foreach (int element in savedPositions)
                 {
                     // Each pop must run in the order saved, or the stored positions no longer
                     // match.

@@ -103,14 +103,14 @@ namespace CoinRush.Data
             PlayerPrefs.SetInt("current_level", index);
         }
 
-        public static void SetIsSoundEnabled(int index)
+        public static void SetIsSoundEnabled(int value)
         {
-            PlayerPrefs.SetInt("is_sound_enabled", index);
+            PlayerPrefs.SetInt("is_sound_enabled", value);
         }
 
-        public static void SetIsHapticsEnabled(int index)
+        public static void SetIsHapticsEnabled(int value)
         {
-            PlayerPrefs.SetInt("is_haptics_enabled", index);
+            PlayerPrefs.SetInt("is_haptics_enabled", value);
         }
 
         public static void SetHighestCompletedLevel(int index)
@@ -128,9 +128,9 @@ namespace CoinRush.Data
             PlayerPrefs.SetInt(GamePrefsKeys.HasLostOnce, value);
         }
 
-        public static void SetFirstTimeUserExperience(int index)
+        public static void SetFirstTimeUserExperience(int value)
         {
-            PlayerPrefs.SetInt("ftue", index);
+            PlayerPrefs.SetInt("ftue", value);
         }
 
         /// <summary>

@@ -81,11 +81,11 @@ namespace CoinRush.Data
             }
 
             var index   = segment_list.Segments.GetRandomIndex();
-            var segment = segment_list.Segments;
+            var segments = segment_list.Segments;
 
-            return PreviousSequence.Contains(segment[index])
+            return PreviousSequence.Contains(segments[index])
                 ? GetRandomSegment(segment_list, step + 1)
-                : segment.Pop(index);
+                : segments.Pop(index);
         }
 
         private SegmentListData GetSegmentList(List<LevelSegmentListData> final_packages, List<LevelSegmentListData> sorted_packages)

@@ -34,7 +34,7 @@ namespace CoinRush.Components.GameComponents
         /// </summary>
         public void Add(int value)
         {
-            int current = CurrentAmount;
+            int previous = CurrentAmount;
 
             CurrentAmount += value;
             CurrentAmount = CurrentAmount >= 0 ? CurrentAmount : 0;
@@ -44,7 +44,7 @@ namespace CoinRush.Components.GameComponents
             Data.GamePrefs.Currency.Set(CurrentAmount);
 
             this.Raise(CurrencyAdded, new IntArgs(value));
-            this.Raise(CurrencyChanged, new IntChangedArgs(current, CurrentAmount));
+            this.Raise(CurrencyChanged, new IntChangedArgs(previous, CurrentAmount));
         }
 
         public int GetCurrencyAmmount()
