@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using CoinRush.Enums;
 using CoinRush.Extensions;
 using CoinRush.Utilities;
 using HyperCasual.Core.Data;
@@ -43,9 +44,9 @@ namespace CoinRush.Data
             {
                 var segment_list = GetSegmentList(final_packages, sorted_packages);
 
-                // A nonzero Shuffle takes segments in list order. Otherwise the pick is random and
-                // avoids last level's segments.
-                var segment = segment_list.Shuffle != 0
+                // Any Shuffle but Random takes segments in list order. Otherwise the pick is random
+                // and avoids last level's segments.
+                var segment = segment_list.Shuffle != ShuffleType.Random
                     ? segment_list.Segments.PopFirst()
                     : GetRandomSegment(segment_list);
 
